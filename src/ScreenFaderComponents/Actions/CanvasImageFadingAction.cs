@@ -1,0 +1,28 @@
+using ScreenFaderComponents.Enumerators;
+using UnityEngine.UI;
+
+namespace ScreenFaderComponents.Actions
+{
+    public class CanvasImageFadingAction : GameObjectFadingAction
+    {
+        private Image _obj;
+
+        public CanvasImageFadingAction(FadeDirection direction, Image obj, float time)
+        {
+            this.direction = direction;
+            this.time = time;
+            _obj = obj;
+        }
+
+        /// <summary>
+        /// Only alpha changes and RGB is kept. The value goes straight into alpha, which Unity
+        /// reads on a 0 to 1 scale.
+        /// </summary>
+        protected override void Apply(float value)
+        {
+            var color = _obj.color;
+            color.a = value;
+            _obj.color = color;
+        }
+    }
+}
