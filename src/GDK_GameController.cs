@@ -843,7 +843,7 @@ public class GDK_GameController : MonoBehaviour
      * Verify the status of the current level
      * ReasonIndex = Index at which reason for failure is specified grom the inspector
      */
-    public void CheckLevelStatus(int ReasonIndex)
+    public void CheckLevelStatus(int ReasonIndex = 0)
     {
         // CompletedObjectives is capped at TotalObjectives, so an extra call never indexes past
         // the objectives array. The OnObjectiveComplete event of the objective being completed
@@ -1308,7 +1308,7 @@ public class GDK_GameController : MonoBehaviour
         // Only Coin is stored. Any other currency type is silently dropped.
         switch (RewardType)
         {
-            case CurrencyTypes.Coin:
+            case CurrencyTypes.Coins:
                 SaveData.Instance.Coins += rewardAmount;
                 break;
         }

@@ -185,21 +185,21 @@ public class GDK_StoreManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Called when a billing purchase completes; the item is picked from tempID, and
-    /// item_identifier is not read.
+    /// Called when a billing purchase completes; the item is the one whose Index (its billing
+    /// product's index) is tempID, and item_identifier is not read.
     /// </summary>
     public void CurrencyItemPurchased(string item_identifier)
     {
-        switch (CurrencyItems[tempID - 1].CurrencyType)
+        switch (CurrencyItems.Find(item => item.Index == tempID).CurrencyType)
         {
             case CurrencyTypes.Coins:
-                SaveData.Instance.Coins += CurrencyItems[tempID - 1].AmountToGive;
+                SaveData.Instance.Coins += CurrencyItems.Find(item => item.Index == tempID).AmountToGive;
                 break;
             default:
                 break;
         }
         GDK_SaveLoad.SaveProgress();
-        NPBinding.UI.ShowAlertDialogWithSingleButton("Item Purchased", CurrencyItems[tempID - 1].DisplayMessage, "Ok", null);
+        NPBinding.UI.ShowAlertDialogWithSingleButton("Item Purchased", CurrencyItems.Find(item => item.Index == tempID).DisplayMessage, "Ok", null);
 
         if (GameManager.Instance.IsSFXControllerAvailable())
         {

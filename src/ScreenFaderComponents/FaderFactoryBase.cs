@@ -69,4 +69,26 @@ namespace ScreenFaderComponents
             }
         }
     }
+
+    /// <summary>
+    /// Makes the fader component on the fader's object.
+    /// </summary>
+    public abstract class FaderFactoryBase
+    {
+        public abstract Fader CreateFader(GameObject go);
+
+        /// <summary>
+        /// Returns the object's fader of type T, adding one when it has none.
+        /// </summary>
+        protected T GetFader<T>(GameObject go) where T : Fader
+        {
+            T fader = go.GetComponent<T>();
+            if (fader == null)
+            {
+                fader = go.AddComponent<T>();
+            }
+
+            return fader;
+        }
+    }
 }

@@ -1,0 +1,157 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Text;
+using System.Text.RegularExpressions;
+using AdServer;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using VoxelBusters.NativePlugins;
+
+/// <summary>
+/// The host's part: sets up the engine stand-in, the ad server stand-in behind the process proxy,
+/// the six scenes in build order, and turns typed commands into what a player does.
+/// </summary>
+public static class Host
+{
+    static string adServer;
+
+    /// <summary>A fresh launch of the game; dataPath points the saved files elsewhere (tests).</summary>
+    public static void Start(string dataPath = null)
+    {
+        Engine.Reset();
+        if (dataPath != null)
+            Application.SetPersistentDataPath(dataPath);
+        if (adServer == null)
+        {
+            adServer = AdServerHost.StartAsync().GetAwaiter().GetResult();
+            HttpClient.DefaultProxy = new WebProxy(adServer);
+        }
+        GameScenes.Register();
+        SceneManager.LoadScene(0);
+        Engine.Step();
+    }
+
+    /// <summary>Runs one typed command; false when the game has ended.</summary>
+    public static bool Execute(string line)
+    {
+        line = line.Trim();
+        if (line.Length == 0 || line.StartsWith("#"))
+            return !Engine.QuitRequested;
+        string verb = line.Split(' ')[0];
+        string rest = line.Substring(verb.Length).Trim();
+        switch (verb)
+        {
+            case "wait":
+                Engine.Run(float.Parse(rest, CultureInfo.InvariantCulture));
+                break;
+            case "tap":
+                Button button = Active(rest)?.GetComponent<Button>();
+                if (button == null || !button.interactable)
+                    Console.WriteLine("No button to tap: " + rest);
+                else
+                    button.onClick.Invoke();
+                break;
+            case "call":
+                Call(rest);
+                break;
+            case "slide":
+                Slider slider = Active(Head(rest))?.GetComponent<Slider>();
+                if (slider == null)
+                    Console.WriteLine("No slider: " + Head(rest));
+                else
+                    slider.value = float.Parse(Last(rest), CultureInfo.InvariantCulture);
+                break;
+            case "enter":
+            case "exit":
+                Trigger(verb == "enter", Head(rest), Last(rest));
+                break;
+            case "press":
+                Engine.Press(rest);
+                break;
+            case "answer":
+                NPBinding.UI.Answer(rest);
+                break;
+            case "show":
+                GameObject shown = Engine.FindAny(rest);
+                Console.Write(shown == null ? "No object: " + rest + "\n" : Tree(shown, ""));
+                break;
+            case "save":
+                Console.WriteLine("Saved progress: " + PlayerPrefs.GetString("SaveData", "(none)"));
+                break;
+            case "quit":
+                return false;
+            default:
+                Console.WriteLine("Unknown command: " + verb);
+                break;
+        }
+        Engine.Step();
+        return !Engine.QuitRequested;
+    }
+
+    static string Head(string rest) => rest.Substring(0, Math.Max(0, rest.LastIndexOf(' '))).Trim();
+    static string Last(string rest) => rest.Substring(rest.LastIndexOf(' ') + 1);
+
+    static GameObject Active(string name)
+    {
+        GameObject go = Engine.FindAny(name);
+        return go != null && go.activeInHierarchy ? go : null;
+    }
+
+    /// <summary>What a button wired to that handler does: the first behaviour with that method.</summary>
+    static void Call(string rest)
+    {
+        Match m = Regex.Match(rest, @"^(.+?)\.(\w+)(?:\s+(.*))?$");
+        GameObject go = m.Success ? Active(m.Groups[1].Value) : null;
+        var target = go?.GetComponents<MonoBehaviour>()
+            .Select(c => (c, method: c.GetType().GetMethods().FirstOrDefault(x => x.Name == m.Groups[2].Value)))
+            .FirstOrDefault(x => x.method != null);
+        if (target == null || target.Value.c == null)
+        {
+            Console.WriteLine("Nothing to call: " + rest);
+            return;
+        }
+        var parameters = target.Value.method.GetParameters();
+        object[] args = parameters.Length == 0 ? new object[0]
+            : new[] { Convert.ChangeType(m.Groups[3].Value, parameters[0].ParameterType, CultureInfo.InvariantCulture) };
+        target.Value.method.Invoke(target.Value.c, args);
+    }
+
+    /// <summary>Something tagged `tag` enters or leaves the trigger on `name`.</summary>
+    static void Trigger(bool enter, string name, string tag)
+    {
+        GameObject target = Active(name);
+        if (target == null)
+        {
+            Console.WriteLine("No trigger: " + name);
+            return;
+        }
+        GameObject other = GameObject.FindGameObjectWithTag(tag) ?? new GameObject(tag) { tag = tag };
+        Collider collider = other.GetComponent<Collider>() ?? other.AddComponent<Collider>();
+        if (enter)
+            Engine.TriggerEnter(target, collider);
+        else
+            Engine.TriggerExit(target, collider);
+    }
+
+    /// <summary>An object's tree with its active flags and UI values.</summary>
+    public static string Tree(GameObject go, string indent)
+    {
+        StringBuilder sb = new StringBuilder(indent + go.name + (go.activeSelf ? "" : " (inactive)"));
+        if (go.GetComponent<Text>() is Text text)
+            sb.Append(" text=\"" + text.text + "\"" + (text.enabled ? "" : " (hidden)"));
+        if (go.GetComponent<Image>() is Image image)
+            sb.Append(" fill=" + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
+        if (go.GetComponent<Button>() is Button button && !button.interactable)
+            sb.Append(" (not interactable)");
+        if (go.GetComponent<Slider>() is Slider slider)
+            sb.Append(" value=" + slider.value.ToString("0.00", CultureInfo.InvariantCulture));
+        sb.Append('\n');
+        for (int i = 0; i < go.transform.childCount; i++)
+            sb.Append(Tree(go.transform.GetChild(i).gameObject, indent + "  "));
+        return sb.ToString();
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using static SceneKit;
+
+public static partial class GameScenes
+{
+    static void GamePlay()
+    {
+    }
+}

@@ -1,0 +1,11 @@
+namespace BrireLio.EasyMonetizer
+{
+    /// <summary>
+    /// Banner ad positions.
+    /// </summary>
+    public enum BannerPositions
+    {
+        TOP,
+        BOTTOM
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Currencies the game keeps in SaveData.
+/// </summary>
+public enum CurrencyTypes
+{
+    Coins
+}

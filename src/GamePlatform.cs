@@ -1,0 +1,7 @@
+/// <summary>
+/// Platforms the game is published on.
+/// </summary>
+public enum GamePlatform
+{
+    Android
+}

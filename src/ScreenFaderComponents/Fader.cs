@@ -1,0 +1,188 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using ScreenFaderComponents;
+using ScreenFaderComponents.Actions;
+using ScreenFaderComponents.Enumerators;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Screen fader kept across scenes. FadeIn, LoadLevel and FadeOut queue FaderTasks that run one
+/// after another, so Fader.Instance.FadeIn(t).LoadLevel(name).FadeOut(t) covers the screen, loads
+/// the scene and uncovers it. Fades run on unscaled time and the cover is drawn in OnGUI.
+/// </summary>
+public abstract class Fader : MonoBehaviour
+{
+    #region Instance
+    private static Fader instance;
+
+    /// <summary>
+    /// The shared fader, made through DefaultFaderFactory on a new object kept across scenes.
+    /// </summary>
+    public static Fader Instance
+    {
+        get
+        {
+            if (instance == null)
+            {
+                GameObject go = new GameObject("Fader");
+                DontDestroyOnLoad(go);
+                instance = new DefaultFaderFactory().CreateFader(go);
+            }
+
+            return instance;
+        }
+    }
+    #endregion
+
+    #region Tasks
+    /// <summary>
+    /// Opacity of the cover: 0 clear, 1 fully covered.
+    /// </summary>
+    protected float alpha;
+
+    private readonly Queue<FaderTask> tasks = new Queue<FaderTask>();
+    private bool running;
+
+    public Fader FadeIn(float time)
+    {
+        return AddTask(new FaderTask { State = FadeState.In, Time = time });
+    }
+
+    public Fader FadeOut(float time)
+    {
+        return AddTask(new FaderTask { State = FadeState.Out, Time = time });
+    }
+
+    public Fader LoadLevel(string name)
+    {
+        return AddTask(new FaderTask { State = FadeState.None, pAction = new LoadLevelAction(), pActionParameters = new object[] { name } });
+    }
+
+    private Fader AddTask(FaderTask task)
+    {
+        tasks.Enqueue(task);
+        if (!running)
+        {
+            running = true;
+            StartCoroutine(RunTasks());
+        }
+
+        return this;
+    }
+
+    /// <summary>
+    /// Runs each task's fade, then its actions, then its post delay, before the next task.
+    /// </summary>
+    private IEnumerator RunTasks()
+    {
+        while (tasks.Count > 0)
+        {
+            FaderTask task = tasks.Dequeue();
+            yield return StartCoroutine(RunStep(Fade(task)));
+            if (task.action != null)
+            {
+                yield return StartCoroutine(RunStep(task.action.Execute()));
+            }
+            if (task.pAction != null)
+            {
+                yield return StartCoroutine(RunStep(task.pAction.Execute(task.pActionParameters)));
+            }
+            if (task.PostDelay > 0f)
+            {
+                yield return new WaitForSecondsRealtime(task.PostDelay);
+            }
+        }
+
+        running = false;
+    }
+
+    /// <summary>
+    /// Runs one step through FaderCoroutine; a step that fails is logged and the queue goes on.
+    /// </summary>
+    private IEnumerator RunStep(IEnumerator step)
+    {
+        FaderCoroutine runner = new FaderCoroutine();
+        runner.coroutine = StartCoroutine(runner.IntCoroutine(step));
+        yield return runner.coroutine;
+        try
+        {
+            bool completed = runner.Completed;
+        }
+        catch (Exception ex)
+        {
+            Debug.LogError("Fader step failed: " + ex.Message);
+        }
+    }
+
+    private IEnumerator Fade(FaderTask task)
+    {
+        if (task.State == FadeState.None)
+        {
+            yield break;
+        }
+
+        float from = task.State == FadeState.In ? 0f : 1f;
+        for (float elapsed = 0f; elapsed < task.Time; elapsed += Time.unscaledDeltaTime)
+        {
+            alpha = Mathf.Lerp(from, 1f - from, elapsed / task.Time);
+            yield return null;
+        }
+        alpha = 1f - from;
+    }
+
+    private class LoadLevelAction : IParametrizedAction
+    {
+        public IEnumerator Execute(object[] parameters)
+        {
+            SceneManager.LoadScene((string)parameters[0]);
+            yield return null;
+        }
+    }
+    #endregion
+
+    #region Drawing
+    private Texture2D blank;
+
+    /// <summary>
+    /// A plain texture, drawn tinted black, for faders with no texture of their own.
+    /// </summary>
+    protected Texture Blank
+    {
+        get
+        {
+            if (blank == null)
+            {
+                blank = new Texture2D(1, 1) { name = "ScreenFaderCover" };
+            }
+
+            return blank;
+        }
+    }
+
+    protected void OnGUI()
+    {
+        if (alpha > 0f)
+        {
+            Color previous = GUI.color;
+            DrawCover(alpha);
+            GUI.color = previous;
+        }
+    }
+
+    /// <summary>
+    /// Draws the cover at the given opacity.
+    /// </summary>
+    protected abstract void DrawCover(float alpha);
+
+    /// <summary>
+    /// Draws texture over rect at the given opacity; with no texture, draws black.
+    /// </summary>
+    protected void DrawTexture(Rect rect, Texture texture, float opacity)
+    {
+        GUI.color = texture != null ? new Color(1f, 1f, 1f, opacity) : new Color(0f, 0f, 0f, opacity);
+        GUI.DrawTexture(rect, texture != null ? texture : Blank);
+    }
+    #endregion
+}

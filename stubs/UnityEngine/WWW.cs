@@ -1,0 +1,81 @@
+// Stand-in for the Unity engine's WWW and WWWForm: a GET, or a POST of the form's fields, sent over
+// HttpClient with its default handler (so the process proxy setting applies); a coroutine that yields
+// it waits until the answer is in.
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+    /// <summary>Fields to POST, sent form-url-encoded.</summary>
+    public class WWWForm
+    {
+        internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
+
+        public void AddField(string fieldName, string value) => fields.Add(new KeyValuePair<string, string>(fieldName, value));
+    }
+
+    /// <summary>One web request, running in the background from the moment it is made.</summary>
+    public class WWW : CustomYieldInstruction, IDisposable
+    {
+        readonly CancellationTokenSource cancel = new CancellationTokenSource();
+        readonly Task task;
+        byte[] data;
+        string failure;
+        Texture2D image;
+
+        public WWW(string url) : this(url, null) { }
+
+        public WWW(string url, WWWForm form)
+        {
+            task = Task.Run(() => Fetch(url, form));
+        }
+
+        async Task Fetch(string url, WWWForm form)
+        {
+            try
+            {
+                using (HttpClient client = new HttpClient())
+                using (HttpResponseMessage response = form == null
+                    ? await client.GetAsync(url, cancel.Token)
+                    : await client.PostAsync(url, new FormUrlEncodedContent(form.fields), cancel.Token))
+                {
+                    data = await response.Content.ReadAsByteArrayAsync(cancel.Token);
+                    if (!response.IsSuccessStatusCode)
+                        failure = (int)response.StatusCode + " " + response.ReasonPhrase;
+                }
+            }
+            catch (Exception e)
+            {
+                failure = e.Message;
+            }
+        }
+
+        public override bool keepWaiting => !task.IsCompleted;
+        public bool isDone => task.IsCompleted;
+
+        /// <summary>Null on success; otherwise the reason, with the status code when the server answered.</summary>
+        public string error => isDone ? failure : null;
+        public byte[] bytes => isDone ? data : null;
+        public string text => isDone && data != null ? Encoding.UTF8.GetString(data) : "";
+
+        /// <summary>The answer as a texture (read once).</summary>
+        public Texture2D texture
+        {
+            get
+            {
+                if (image == null)
+                {
+                    image = new Texture2D(2, 2);
+                    image.LoadImage(bytes);
+                }
+                return image;
+            }
+        }
+
+        public void Dispose() => cancel.Cancel();
+    }
+}
