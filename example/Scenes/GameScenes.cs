@@ -148,7 +148,7 @@ public static partial class GameScenes
         for (int i = 1; i <= 4; i++)
         {
             GameObject level = Btn("Level" + i, levels).gameObject;
-            Label("Label", level);
+            Label("Label", level, i.ToString());
             Obj("Lock", level, false);
             Obj("ComingSoon", level, false);
         }

@@ -44,13 +44,9 @@ namespace UnityEngine
             SceneManager.Reset();
             Resources.Reset();
             Time.Reset();
-            Debug.ResetState();
-            PlayerPrefs.ResetState();
-            Application.ResetState();
-            SystemInfo.ResetState();
-            Input.ResetState();
-            GUI.ResetState();
-            AudioListener.ResetState();
+            // Every stand-in with state of its own (Debug, PlayerPrefs, Application, the SDKs...) has a ResetState.
+            foreach (Type type in typeof(Engine).Assembly.GetTypes())
+                type.GetMethod("ResetState", BindingFlags.Public | BindingFlags.Static, Type.EmptyTypes)?.Invoke(null, null);
         }
 
         /// <summary>Marks the object, its components and children destroyed, with no messages (the old launch is gone).</summary>

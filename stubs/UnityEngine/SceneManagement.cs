@@ -105,6 +105,7 @@ namespace UnityEngine.SceneManagement
             {
                 Engine.hold--;
             }
+            Console.WriteLine("Scene loaded: " + scenes[index].name);
             foreach (GameObject root in Engine.roots.ToArray())
                 root.Activate();
         }
