@@ -62,11 +62,12 @@ public static partial class GameScenes
             ("Identifier", "health_pack"), ("Price", 100), ("Icon", Blank("HealthPack")), ("ItemButton", StoreItem("HealthPackItem", panel)));
         int pack = products.ToList().FindIndex(p => p.IsConsumable);
         var currencyItem = new GDK_StoreManager.CurrencyItem(products[pack].Name, pack, products[pack].Description, products[pack].ProductIdentifier);
-        Set(currencyItem, ("Price", "$0.99"), ("AmountToGive", 500), ("Icon", Blank("CoinPack")), ("ItemButton", StoreItem("CoinPackItem", panel)));
+        Set(currencyItem, ("Price", "$0.99"), ("AmountToGive", 1000), ("Icon", Blank("CoinPack")), ("ItemButton", StoreItem("CoinPackItem", panel)));
         GDK_StoreManager storeManager = Add<GDK_StoreManager>(store, ("StorePanel", panel), ("Coins", Label("Coins", panel)),
             ("VirtualItems", new List<GDK_StoreManager.VirtualItem> { virtualItem }),
             ("CurrencyItems", new List<GDK_StoreManager.CurrencyItem> { currencyItem }));
         panel.transform.Find("CloseStore").GetComponent<Button>().onClick.AddListener(storeManager.CloseStore);
+        Btn("OpenStore", store, () => storeManager.OpenStore());
 
         Add<GDK_NotificationManager>(Root("NotificationManager"), ("Time", 86400), ("Interval", eNotificationRepeatInterval.DAY),
             ("Title", "We miss you"), ("Message", "Come back and finish the job!"));
@@ -90,7 +91,7 @@ public static partial class GameScenes
         GameObject exit = Obj("ExitScreen", canvas);
         GameObject buyAll = Obj("BuyAllButton", canvas);
         GDK_MainMenu menu = Add<GDK_MainMenu>(canvas, ("NextScene", Scenes.LevelSelection), ("EnableLoadingScreen", false),
-            ("EnableSurvivalMode", true), ("SurvivalModeScene", Scenes.LoadingScreen),
+            ("EnableSurvivalMode", true), ("SurvivalModeScene", Scenes.GamePlay),
             ("ShareMessage", "Can you beat my score?"), ("SettingsScreen", settings), ("ExitScreen", exit), ("BuyAllButton", buyAll));
         buyAll.AddComponent<Button>().onClick.AddListener(menu.PurchaseAllInApps);
 
@@ -106,7 +107,6 @@ public static partial class GameScenes
         Btn("RemoveAds", canvas, menu.RemoveAds);
         Btn("Restore", canvas, menu.RestorePurchases);
         Btn("Reset", canvas, menu.ResetGame);
-        Btn("Store", canvas, () => GDK_StoreManager.Instance.OpenStore());
 
         GDK_GameSettings sound = SettingsPanel(settings);
         Btn("CloseSettings", settings, menu.CloseSettingsScreen);
@@ -183,7 +183,7 @@ public static partial class GameScenes
             NextPlayer = Btn("NextPlayer", canvas),
             PreviousPlayer = Btn("PreviousPlayer", canvas),
         };
-        ui.PurchaseAmount = Label("Price", ui.PurchaseButton.gameObject);
+        ui.PurchaseAmount = Label("PurchaseAmount", ui.PurchaseButton.gameObject);
         GDK_PlayerSelection.PlayerAttributes Player(string name, int[] attributes, ItemPurchaseTypes type, int coins = 0, float price = 0, int index = 0) =>
             new GDK_PlayerSelection.PlayerAttributes
             {
