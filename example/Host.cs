@@ -3,10 +3,12 @@ using System.Globalization;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using AdServer;
 using UnityEngine;
+using UnityEngine.Audio;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using VoxelBusters.NativePlugins;
@@ -78,6 +80,8 @@ public static class Host
             case "show":
                 GameObject shown = Engine.FindAny(rest);
                 Console.Write(shown == null ? "No object: " + rest + "\n" : Tree(shown, ""));
+                foreach (string drawn in GUI.Drawn)
+                    Console.WriteLine("GUI " + drawn);
                 break;
             case "save":
                 Console.WriteLine("Saved progress: " + PlayerPrefs.GetString("SaveData", "(none)"));
@@ -147,8 +151,23 @@ public static class Host
             sb.Append(" fill=" + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
         if (go.GetComponent<Button>() is Button button && !button.interactable)
             sb.Append(" (not interactable)");
+        if (go.GetComponent<CanvasGroup>() is CanvasGroup group)
+            sb.Append(" alpha=" + group.alpha.ToString("0.00", CultureInfo.InvariantCulture));
+        if (go.GetComponent<Animation>() is Animation animation && animation.isPlaying)
+            sb.Append(" (animation playing)");
         if (go.GetComponent<Slider>() is Slider slider)
             sb.Append(" value=" + slider.value.ToString("0.00", CultureInfo.InvariantCulture));
+        if (go.GetComponent<Text>() is Text colored && (colored.color.r, colored.color.g, colored.color.b) != (1f, 1f, 1f))
+            sb.Append(" color=" + colored.color);
+        if (go.GetComponent<AudioSource>() is AudioSource source)
+            sb.Append(" clip=" + (source.clip == null ? "none" : source.clip.name) + " volume="
+                + source.volume.ToString("0.00", CultureInfo.InvariantCulture) + (source.isPlaying ? " playing" : " not playing"));
+        foreach (MonoBehaviour script in go.GetComponents<MonoBehaviour>())
+            foreach (FieldInfo field in script.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                if (field.GetValue(script) is AudioMixer mixer)
+                    foreach (string parameter in new[] { "MusicVolume", "SFXVolume" })
+                        if (mixer.GetFloat(parameter, out float level))
+                            sb.Append(" " + mixer.name + "." + parameter + "=" + level.ToString("0.00", CultureInfo.InvariantCulture));
         sb.Append('\n');
         for (int i = 0; i < go.transform.childCount; i++)
             sb.Append(Tree(go.transform.GetChild(i).gameObject, indent + "  "));

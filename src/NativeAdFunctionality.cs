@@ -6,7 +6,7 @@ public class NativeAdFunctionality : MonoBehaviour
     public void OpenStoreLink()
     {
         // The event is sent before OpenURL for the same reason as the icon click.
-        EasyMonetizer.Instance.RavenNativeAdClickeEvent(RavenAdsHandler.Instance.GetApplicationName(), Application.platform.ToString());
+        EasyMonetizer.Instance.RavenNativeAdClickeEvent(RavenAdsHandler.Instance.NativeAdAppName(), Application.platform.ToString());
         Application.OpenURL(RavenAdsHandler.Instance.NativeAdStoreLink());
     }
 }

@@ -10,6 +10,7 @@ public class RavenAdsHandler : MonoBehaviour
     #region Ad Data
     private List<string> localAdName = new List<string>();
     private List<string> iconAppName = new List<string>();
+    private List<string> interstitialAppName = new List<string>();
     private List<string> interstitialImageLink = new List<string>();
     private List<string> iconImageLink = new List<string>();
     private List<string> iconStoreLink = new List<string>();
@@ -211,6 +212,7 @@ public class RavenAdsHandler : MonoBehaviour
                         }
                         interstitialImageLink.Add(tmpAdLink[i].link);
                         interstitialStoreLink.Add(tmpAdLink[i].storeLink);
+                        interstitialAppName.Add(tmpAdLink[i].advertisedAppName);
                     }
                 }
                 for (int i = 0; i < tmpAdLink.Length; i++)
@@ -394,7 +396,7 @@ public class RavenAdsHandler : MonoBehaviour
             adImage.name = "Native Ad";
             var image = adImage.transform.GetChild(0).transform.GetChild(0).GetComponent<Image>();
             image.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
-            EasyMonetizer.Instance.RavenNativeAdShownEvent(Instance.GetApplicationName().ToString(), Application.platform.ToString());
+            EasyMonetizer.Instance.RavenNativeAdShownEvent(Instance.NativeAdAppName(), Application.platform.ToString());
             return true;
         }
         else
@@ -766,7 +768,17 @@ public class RavenAdsHandler : MonoBehaviour
 
     public string GetApplicationName()
     {
-        return iconAppName[currentInterstitialAd];
+        return interstitialAppName[currentInterstitialAd];
+    }
+
+    public string IconAppName()
+    {
+        return iconAppName[isFailOverIcon ? currentFailOverIconAd : currentIconAd];
+    }
+
+    public string NativeAdAppName()
+    {
+        return interstitialAppName[currentNativeAd];
     }
 
     public string InterstitialStoreLink()

@@ -124,6 +124,7 @@ public static partial class GameScenes
         Btn("ShowHouseIcon", demo, ads.ShowRavenIconAd);
         Btn("HideHouseIcon", demo, ads.HideRavenIconAd);
         Btn("ShowHouseInterstitial", demo, ads.ShowRavenInterstitialAd);
+        Btn("ShowHeyzapInterstitial", demo, ads.ShowHeyzapInterstitialAd);
         Btn("ShowHouseNative", demo, ads.ShowRavenNativeAd);
         Btn("HideHouseNative", demo, ads.HideRavenNativeAd);
         Btn("ShowConsent", demo, ads.ShowPrivacyConsent);
@@ -136,6 +137,9 @@ public static partial class GameScenes
         GDK_GameSettings settings = panel.AddComponent<GDK_GameSettings>();
         settings.MusicSlider = Slide("MusicSlider", panel, v => settings.SetMusicVolume());
         settings.SFXSlider = Slide("SFXSlider", panel, v => settings.SetSFXVolume());
+        // The mixer takes decibels: -80 (silent) to 0 (full).
+        foreach (Slider slider in new[] { settings.MusicSlider, settings.SFXSlider })
+            Set(slider, ("minValue", -80f), ("maxValue", 0f));
         Btn("SaveSettings", panel, settings.SaveSettings);
         Btn("DiscardSettings", panel, settings.DiscardSettings);
         return settings;

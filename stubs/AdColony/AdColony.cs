@@ -67,7 +67,7 @@ namespace AdColony
         public static void Configure(string appId, AppOptions appOptions, params string[] zoneIds)
         {
             Options = appOptions;
-            Debug.Log("AdColony: configured app " + appId);
+            Debug.Log("AdColony: configured app " + appId + ", GDPR consent " + appOptions.GdprConsentString);
             List<Zone> zones = new List<Zone>();
             foreach (string id in zoneIds)
                 zones.Add(new Zone { Identifier = id });

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's WWW and WWWForm: a GET, or a POST of the form's fields, sent over
 // HttpClient with its default handler (so the process proxy setting applies); a coroutine that yields
-// it waits until the answer is in.
+// it waits until the answer is in, which the first check awaits (a local server answers well within a frame),
+// so the reply is in by the next frame however fast the host runs frames.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -54,7 +55,7 @@ namespace UnityEngine
             }
         }
 
-        public override bool keepWaiting => !task.IsCompleted;
+        public override bool keepWaiting => !task.Wait(10000);
         public bool isDone => task.IsCompleted;
 
         /// <summary>Null on success; otherwise the reason, with the status code when the server answered.</summary>

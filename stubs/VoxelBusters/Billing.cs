@@ -49,6 +49,13 @@ namespace VoxelBusters.NativePlugins
 
         readonly List<string> paid = new List<string>();
 
+        internal static void ClearEvents()
+        {
+            DidFinishRequestForBillingProductsEvent = null;
+            DidFinishProductPurchaseEvent = null;
+            DidFinishRestoringPurchasesEvent = null;
+        }
+
         /// <summary>For tests only: the store will treat this product as bought.</summary>
         public void MarkPaidForTest(string productId)
         {

@@ -15,9 +15,11 @@ namespace VoxelBusters.NativePlugins
         public static NotificationService NotificationService { get; private set; } = new NotificationService();
         public static Billing Billing { get; private set; } = new Billing();
 
-        /// <summary>Fresh phone for the host and tests: no open dialog, notifications or paid products.</summary>
+        /// <summary>Fresh phone for the host and tests: no open dialog, notifications, paid products or listeners of a past launch.</summary>
         public static void ResetState()
         {
+            Billing.ClearEvents();
+            NotificationService.ClearEvents();
             UI = new NativeUI();
             NotificationService = new NotificationService();
             Billing = new Billing();

@@ -1,8 +1,9 @@
 // Stand-in for Voxel Busters Native Plugins' local notifications: scheduling keeps the notification
-// in a list and returns its id.
+// in a list, prints it and returns its id.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace VoxelBusters.NativePlugins
 {
@@ -66,6 +67,15 @@ namespace VoxelBusters.NativePlugins
 
         int lastId;
 
+        internal static void ClearEvents()
+        {
+            DidFinishRegisterForRemoteNotificationEvent = null;
+            DidLaunchWithLocalNotificationEvent = null;
+            DidLaunchWithRemoteNotificationEvent = null;
+            DidReceiveLocalNotificationEvent = null;
+            DidReceiveRemoteNotificationEvent = null;
+        }
+
         /// <summary>The kinds of notification the app asked to show.</summary>
         public NotificationType RegisteredTypes { get; private set; }
 
@@ -80,6 +90,7 @@ namespace VoxelBusters.NativePlugins
         public string ScheduleLocalNotification(CrossPlatformNotification _notification)
         {
             string id = (++lastId).ToString();
+            Debug.Log("Notification scheduled: " + _notification.AlertBody + " | at " + _notification.FireDate.ToString("yyyy-MM-dd HH:mm") + ", repeats " + _notification.RepeatInterval);
             Scheduled.Add(new KeyValuePair<string, CrossPlatformNotification>(id, _notification));
             return id;
         }

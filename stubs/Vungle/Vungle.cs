@@ -43,7 +43,7 @@ public class Vungle
 
     public static void init(string appId)
     {
-        Debug.Log("Vungle: initializing app " + appId);
+        Debug.Log("Vungle: initializing app " + appId + ", consent " + ConsentStatus);
         GameObject runner = new GameObject("Vungle SDK");
         UnityEngine.Object.DontDestroyOnLoad(runner);
         runner.AddComponent<VungleRunner>().StartCoroutine(RaiseInitialized(runner));

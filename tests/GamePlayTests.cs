@@ -1,0 +1,196 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Jobs 8 to 14: level play, survival, pause and settings, rewarded video, sound settings, sound, tutorial.</summary>
+public class GamePlayTests
+{
+    static readonly string[] TutorialSteps = { "enter GymZone Player", "wait 2", "tap TutorialNext1", "wait 2", "tap TutorialNext2", "wait 1" };
+    static readonly string[] Level1 = TutorialSteps.Concat(new[] { "enter DocksZone Player", "wait 2" }).ToArray();
+    static readonly string[] Level2 = { "tap HideBrief", "enter WarehouseZone Player", "enter SafeHouseZone Player", "wait 2" };
+
+    static GameObject Find(string name) => Engine.FindAny(name);
+    static bool Shown(string name) => Find(name).activeInHierarchy;
+    static string TextOf(string name) => Find(name).GetComponent<Text>().text;
+
+    /// <summary>A first launch played to level 1 through the menus, its brief closed.</summary>
+    static string ToLevel1()
+    {
+        Launch.ToMainMenu();
+        return Launch.Run("tap ConsentAccept", "tap PlayLevels", "wait 2", "tap Next", "wait 3", "tap InterstitialDismiss", "tap Play", "wait 6", "tap HideBrief");
+    }
+
+    [Fact]
+    public void LevelPlayBriefsThenWinsWithRewardsUnlockAndAnAd()
+    {
+        Launch.ToMainMenu();
+        Launch.Run("tap ConsentAccept", "tap PlayLevels", "wait 2", "tap Next", "wait 3", "tap InterstitialDismiss", "tap Play", "wait 6");
+        Assert.True(Shown("LevelBrief"));
+        Assert.True(Time.timeScale < 0.001f);
+        Assert.True(Shown("Tony") && !Shown("Vince") && Shown("GymZone"));
+        Assert.Equal("Meet Rico at the gym", TextOf("ObjectiveText"));
+        string played = Launch.Run(new[] { "tap HideBrief" }.Concat(Level1).ToArray());
+        Assert.Contains("Reward # 0-> 300 Coins", played);
+        Assert.Contains("Show Advertisement Called ----------> Sequence ID : 0 | Scene : GamePlay", played);
+        Assert.True(Shown("LevelComplete") && Shown("RewardsPanel") && !Shown("GameComplete"));
+        Assert.Equal("300", TextOf("CoinsReward"));
+        Assert.Contains("\"Coins\":300,\"Level\":2", PlayerPrefs.GetString("SaveData"));
+    }
+
+    [Fact]
+    public void SurvivalPlaysItsOwnLevelAndTheTimersEndCompletesIt()
+    {
+        Launch.ToMainMenu();
+        Launch.Run("tap ConsentAccept", "tap PlaySurvival", "wait 3");
+        Assert.Equal("Rico: They know where you are. Stay alive until the clock runs out.", TextOf("BriefingText"));
+        Assert.True(Shown("Survival") && Find("Level1") == null && !Shown("Objectives"));
+        Launch.Run("tap HideBrief", "wait 61");
+        Assert.True(Shown("GameComplete") && !Shown("LevelFailed") && !Shown("LevelComplete"));
+        Assert.Equal("00:00", TextOf("TimerText"));
+    }
+
+    [Fact]
+    public void PauseResumeSettingsRestartAndBackGoThroughTheLoadingScreen()
+    {
+        ToLevel1();
+        Launch.Run("tap PauseButton");
+        Assert.True(Shown("PauseScreen") && Time.timeScale < 0.001f);
+        Launch.Run("tap Resume", "tap SettingsButton");
+        Assert.True(!Shown("PauseScreen") && Shown("SettingsScreen") && Time.timeScale < 0.001f);
+        Launch.Run("tap SaveSettings");
+        Assert.True(!Shown("SettingsScreen") && Time.timeScale == 1f);
+        Launch.Run("enter GymZone Player");
+        string restarted = Launch.Run("tap PauseButton", "tap PauseRestart", "wait 8");
+        Assert.Contains("Scene loaded: LoadingScreen", restarted);
+        Assert.Contains("Scene loaded: GamePlay", restarted);
+        Assert.Equal("Meet Rico at the gym", TextOf("ObjectiveText"));
+        string back = Launch.Run("tap HideBrief", "tap PauseButton", "tap PauseHome", "wait 8");
+        Assert.Contains("Scene loaded: LoadingScreen", back);
+        Assert.Contains("Scene loaded: MainMenu", back);
+    }
+
+    [Fact]
+    public void RewardedVideoButtonShowsWhenReadyAndWatchingAdds50CoinsSaved()
+    {
+        ToLevel1();
+        Assert.True(Shown("RewardedVideoButton"));
+        Launch.Run("tap RewardedVideoButton", "wait 1");
+        Assert.Equal(50, SaveData.Instance.Coins);
+        Assert.Equal("50", TextOf("PawnShopCoins"));
+        Assert.Contains("\"Coins\":50", PlayerPrefs.GetString("SaveData"));
+    }
+
+    [Fact]
+    public void SoundSlidersChangeTheMixerLiveDiscardRestoresAndSaveKeeps()
+    {
+        ToLevel1();
+        Assert.Contains("SoundMixer.MusicVolume=-20.00 SoundMixer.SFXVolume=-10.00",
+            Launch.Run("tap SettingsButton", "slide MusicSlider -20", "slide SFXSlider -10", "show SFXController"));
+        Assert.Contains("SoundMixer.MusicVolume=0.00 SoundMixer.SFXVolume=0.00", Launch.Run("tap DiscardSettings", "show SFXController"));
+        Launch.Run("tap SettingsButton", "slide MusicSlider -15", "tap SaveSettings");
+        Launch.Restart();
+        Assert.Contains("SoundMixer.MusicVolume=-15.00 SoundMixer.SFXVolume=0.00", Launch.Run("wait 0.1", "show SFXController"));
+    }
+
+    [Fact]
+    public void MusicCrossfadesIntoPlayPausesResumesAndEffectsPlay()
+    {
+        Launch.ToMainMenu();
+        Assert.Contains("BGMusic clip=MenusMusic volume=0.80 playing", Launch.Run("show BGMusic"));
+        Launch.Run("tap ConsentAccept", "tap PlayLevels", "wait 2", "tap Next", "wait 3", "tap InterstitialDismiss", "tap Play", "wait 6", "tap HideBrief", "wait 1");
+        Assert.Contains("BGMusic clip=GamePlayMusic volume=0.60 playing", Launch.Run("show BGMusic"));
+        Assert.Contains("SFX clip=ButtonPress", Launch.Run("show SFX"));
+        Assert.Contains("not playing", Launch.Run("tap PauseButton", "show BGMusic"));
+        Assert.Contains("GamePlayMusic volume=0.60 playing", Launch.Run("tap Resume", "show BGMusic"));
+        Launch.Run(Level1);
+        Assert.Contains("SFX clip=LevelComplete", Launch.Run("show SFX"));
+        Assert.Contains("BGMusic clip=GamePlayMusic volume=0.60 not playing", Launch.Run("show BGMusic"));
+    }
+
+    [Fact]
+    public void TutorialRaisesEachTargetSlowsTimeAndEndsInAnObjective()
+    {
+        ToLevel1();
+        Launch.Run("enter GymZone Player", "wait 2");
+        Assert.True(Shown("Tutorial1") && !Shown("Tutorial2"));
+        Assert.Equal("TutorialPanel", Find("Objectives").transform.parent.name);
+        Assert.Equal(0.25f, Time.timeScale);
+        Launch.Run("tap TutorialNext1", "wait 2");
+        Assert.True(!Shown("Tutorial1") && Shown("Tutorial2"));
+        Assert.Equal("HUD", Find("Objectives").transform.parent.name);
+        Assert.Equal("TutorialPanel", Find("PauseButton").transform.parent.name);
+        Launch.Run("tap TutorialNext2");
+        Assert.True(!Shown("TutorialPanel") && Time.timeScale == 1f);
+        Assert.Equal("HUD", Find("PauseButton").transform.parent.name);
+        Assert.Equal("Reach the docks", TextOf("ObjectiveText"));
+    }
+
+    [Fact]
+    public void ObjectivesGoInOrderEachMarkerShownOnlyWhileCurrent()
+    {
+        ToLevel1();
+        Assert.Contains("No trigger: DocksZone", Launch.Run("enter DocksZone Player"));
+        Assert.Equal("Meet Rico at the gym", TextOf("ObjectiveText"));
+        Launch.Run(TutorialSteps);
+        Assert.True(!Shown("GymZone") && Shown("DocksZone"));
+        Assert.Equal("Reach the docks", TextOf("ObjectiveText"));
+        Assert.False(Shown("LevelComplete"));
+    }
+
+    [Theory]
+    [InlineData(0, 300)]
+    [InlineData(50, 200)]
+    [InlineData(90, 100)]
+    public void RewardFollowsTheShareOfTimeLeft(int waited, int coins)
+    {
+        ToLevel1();
+        Launch.Run("wait " + waited);
+        Assert.Contains("Reward # 0-> " + coins + " Coins", Launch.Run(Level1));
+        Assert.Equal(coins, SaveData.Instance.Coins);
+    }
+
+    [Fact]
+    public void LastFifteenSecondsCountDownInRedThenTimeOutLosesWithItsReason()
+    {
+        ToLevel1();
+        Launch.Run("wait 103");
+        Assert.NotEqual(Color.red.ToString(), Find("TimerText").GetComponent<Text>().color.ToString());
+        Launch.Run("wait 2");
+        Assert.Equal("00:14", TextOf("TimerText"));
+        Assert.Equal(Color.red.ToString(), Find("TimerText").GetComponent<Text>().color.ToString());
+        Assert.Contains("SFX clip=CountDown", Launch.Run("show SFX"));
+        Launch.Run("wait 16");
+        Assert.True(Shown("LevelFailed") && Shown("ReasonPanel") && !Shown("LevelComplete"));
+        Assert.Equal("Time's up. The cops got there first.", TextOf("ReasonText"));
+        Assert.Contains("SFX clip=LevelFailed", Launch.Run("show SFX"));
+        Assert.Equal(1, SaveData.Instance.Level);
+    }
+
+    [Fact]
+    public void NextLevelThenTheLastPlayableLevelShowsGameCompleteAndLeadsBack()
+    {
+        ToLevel1();
+        Launch.Run(Level1);
+        string next = Launch.Run("tap NextLevel", "wait 8");
+        Assert.Contains("Scene loaded: LoadingScreen", next);
+        Assert.Equal("Break into the warehouse", TextOf("ObjectiveText"));
+        Assert.Null(Find("Level1"));
+        Launch.Run(Level2);
+        Assert.True(Shown("GameComplete") && !Shown("LevelComplete"));
+        Assert.Equal(3, SaveData.Instance.Level);
+        Assert.Contains("Scene loaded: MainMenu", Launch.Run("tap GameCompleteContinue", "wait 8"));
+    }
+
+    [Fact]
+    public void ReplayingALowerLevelDoesNotUnlockAnother()
+    {
+        ToLevel1();
+        Launch.Run(Level1);
+        Launch.Run("tap CompleteRestart", "wait 8", "tap HideBrief");
+        Launch.Run(Level1);
+        Assert.True(Shown("LevelComplete"));
+        Assert.Equal(2, SaveData.Instance.Level);
+        Assert.Equal(600, SaveData.Instance.Coins);
+    }
+}
