@@ -150,12 +150,11 @@ public class AdsManager
                     GDKSettings.ShowWarning("EasyMonetizer Instance Not Initialized !");
                 }
 
-                // Post-increment compares the old value. Starting from 1, the values run 1 to 6,
-                // and the call that sees 6 resets the counter to 1. Progress is saved only on that
-                // reset.
-                if (SaveData.Instance.RavenAdsCounter++ > 5)
+                // Post-increment compares the old value. The values run up to 6, and the call
+                // that sees 6 resets the counter to 1. Progress is saved only on that reset.
+                if (SaveData.Instance.RavenAdsConditionalCounter++ > 5)
                 {
-                    SaveData.Instance.RavenAdsCounter = 1;
+                    SaveData.Instance.RavenAdsConditionalCounter = 1;
                     GDK_SaveLoad.SaveProgress();
                 }
             }
@@ -203,9 +202,7 @@ public class AdsManager
                     }
 
                     // From 1, the counter cycles 1, 2, 3 and then resets, so only the second call
-                    // in each group of three tries a house ad. RavenAdsCounter is also advanced by
-                    // ShowHouseAdvertisementConditional, which cycles up to 6, so mixing both
-                    // calls shifts this pattern.
+                    // in each group of three tries a house ad.
                     if (SaveData.Instance.RavenAdsCounter++ > 2)
                     {
                         SaveData.Instance.RavenAdsCounter = 1;

@@ -229,15 +229,13 @@ public class AdKitTests
         Assert.Equal(1, SaveData.Instance.RavenAdsCounter);
         Assert.Contains("\"Coins\":7", PlayerPrefs.GetString("SaveData"));
 
-        SaveData.Instance.RavenAdsCounter = 5;
+        SaveData.Instance.RavenAdsConditionalCounter = 5;
         SaveData.Instance.Coins = 9;
         Assert.Equal(new[] { House + "MainMenu" }, Picks(() => AdsManager.ShowAds(0, false, AdTypes.NetworkAd, Scenes.MainMenu)));
-        Assert.DoesNotContain("\"Coins\":9", PlayerPrefs.GetString("SaveData"));
-        Assert.Equal(new[] { House + "MainMenu" }, Picks(() => AdsManager.ShowAds(0, false, AdTypes.NetworkAd, Scenes.MainMenu)));
         Assert.Equal(1, SaveData.Instance.RavenAdsCounter);
-        Assert.Contains("\"Coins\":9", PlayerPrefs.GetString("SaveData"));
-
-        SaveData.Instance.RavenAdsConditionalCounter = 1;
+        Assert.DoesNotContain("\"Coins\":9", PlayerPrefs.GetString("SaveData"));
         Assert.Empty(Picks(() => AdsManager.ShowAds(0, false, AdTypes.NetworkAd, Scenes.MainMenu)));
+        Assert.Equal(1, SaveData.Instance.RavenAdsConditionalCounter);
+        Assert.Contains("\"Coins\":9", PlayerPrefs.GetString("SaveData"));
     }
 }
