@@ -108,7 +108,8 @@ public abstract class Fader : MonoBehaviour
         yield return runner.coroutine;
         try
         {
-            bool completed = runner.Completed;
+            // Completed throws the step's failure again, if it had one.
+            _ = runner.Completed;
         }
         catch (Exception ex)
         {
