@@ -7,10 +7,10 @@ using UnityEngine;
 namespace AdColony
 {
     /// <summary>Ad orientations.</summary>
-    public enum AdOrientationType { AdColonyOrientationPortrait, AdColonyOrientationLandscape, AdColonyOrientationAll }
+    public enum AdOrientationType { AdColonyOrientationAll }
 
     /// <summary>In-app purchase engagement kinds.</summary>
-    public enum AdsIAPEngagementType { AdColonyIAPEngagementEndCard, AdColonyIAPEngagementOverlay }
+    public enum AdsIAPEngagementType { }
 
     /// <summary>App-wide options passed to Configure.</summary>
     public class AppOptions
@@ -30,7 +30,6 @@ namespace AdColony
     /// <summary>A configured zone.</summary>
     public class Zone
     {
-        public string Identifier;
     }
 
     /// <summary>An interstitial delivered for a zone.</summary>
@@ -50,9 +49,7 @@ namespace AdColony
         public static event Action<InterstitialAd, string, AdsIAPEngagementType> OnIAPOpportunity;
         public static event Action<string, string> OnCustomMessageReceived;
 
-        public static AppOptions Options { get; private set; }
-
-        /// <summary>Fresh launch: drops every handler and the options.</summary>
+        /// <summary>Fresh launch: drops every handler.</summary>
         public static void ResetState()
         {
             OnConfigurationCompleted = null;
@@ -61,16 +58,14 @@ namespace AdColony
             OnExpiring = null;
             OnIAPOpportunity = null;
             OnCustomMessageReceived = null;
-            Options = null;
         }
 
         public static void Configure(string appId, AppOptions appOptions, params string[] zoneIds)
         {
-            Options = appOptions;
             Debug.Log("AdColony: configured app " + appId + ", GDPR consent " + appOptions.GdprConsentString);
             List<Zone> zones = new List<Zone>();
             foreach (string id in zoneIds)
-                zones.Add(new Zone { Identifier = id });
+                zones.Add(new Zone());
             if (OnConfigurationCompleted != null)
                 OnConfigurationCompleted(zones);
         }

@@ -21,20 +21,15 @@ namespace AudienceNetwork
         public Action AdViewDidClick;
 
         public string PlacementId { get; private set; }
-        public AdSize Size { get; private set; }
-        public GameObject Owner { get; private set; }
         public bool Visible { get; private set; }
-        public bool Disposed { get; private set; }
 
         public AdView(string placementId, AdSize size)
         {
             PlacementId = placementId;
-            Size = size;
         }
 
         public void Register(GameObject gameObject)
         {
-            Owner = gameObject;
         }
 
         public void LoadAd()
@@ -53,7 +48,6 @@ namespace AudienceNetwork
         public void Dispose()
         {
             Visible = false;
-            Disposed = true;
         }
     }
 
@@ -64,9 +58,7 @@ namespace AudienceNetwork
         public Action interstitialAdDidClose;
 
         public string PlacementId { get; private set; }
-        public GameObject Owner { get; private set; }
         public bool Shown { get; private set; }
-        public bool Disposed { get; private set; }
 
         public InterstitialAd(string placementId)
         {
@@ -75,7 +67,6 @@ namespace AudienceNetwork
 
         public void Register(GameObject gameObject)
         {
-            Owner = gameObject;
         }
 
         public void LoadAd()
@@ -95,7 +86,6 @@ namespace AudienceNetwork
 
         public void Dispose()
         {
-            Disposed = true;
         }
     }
 
@@ -107,9 +97,7 @@ namespace AudienceNetwork
         public Action rewardedVideoAdDidClose;
 
         public string PlacementId { get; private set; }
-        public GameObject Owner { get; private set; }
         public bool Shown { get; private set; }
-        public bool Disposed { get; private set; }
 
         public RewardedVideoAd(string placementId)
         {
@@ -118,7 +106,6 @@ namespace AudienceNetwork
 
         public void Register(GameObject gameObject)
         {
-            Owner = gameObject;
         }
 
         public void LoadAd()
@@ -138,7 +125,6 @@ namespace AudienceNetwork
 
         public void Dispose()
         {
-            Disposed = true;
         }
     }
 
@@ -152,9 +138,7 @@ namespace AudienceNetwork
         public Action NativeAdDidClick;
 
         public string PlacementId { get; private set; }
-        public GameObject Owner { get; private set; }
         public bool Shown { get; private set; }
-        public bool Disposed { get; private set; }
 
         public string AdvertiserName { get { return "Advertiser"; } }
         public string SocialContext { get { return "Social context"; } }
@@ -169,7 +153,6 @@ namespace AudienceNetwork
 
         public void RegisterGameObject(GameObject gameObject)
         {
-            Owner = gameObject;
         }
 
         public void LoadAd()
@@ -186,18 +169,14 @@ namespace AudienceNetwork
 
         public void Dispose()
         {
-            Disposed = true;
         }
     }
 
     /// <summary>The AdChoices badge of a native ad's view.</summary>
     public class AdChoices : MonoBehaviour
     {
-        public NativeAd Ad { get; private set; }
-
         public void SetAd(NativeAd nativeAd)
         {
-            Ad = nativeAd;
         }
     }
 }

@@ -6,7 +6,7 @@ using UnityEngine;
 namespace GameAnalyticsSDK
 {
     /// <summary>Progression event states.</summary>
-    public enum GAProgressionStatus { Undefined, Start, Complete, Fail }
+    public enum GAProgressionStatus { Start, Complete, Fail }
 
     /// <summary>SDK entry point.</summary>
     public static class GameAnalytics

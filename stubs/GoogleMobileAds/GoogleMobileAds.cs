@@ -1,7 +1,6 @@
 // Stand-in for Google Mobile Ads (AdMob): loads succeed at once, shows print and end as a viewer
 // would (interstitials close, rewarded videos reward), banners keep a visible flag. No network.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace GoogleMobileAds.Api
@@ -15,48 +14,29 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    /// <summary>An ad request with its extras.</summary>
+    /// <summary>An ad request.</summary>
     public class AdRequest
     {
-        public Dictionary<string, string> Extras { get; private set; }
-
-        private AdRequest(Dictionary<string, string> extras)
-        {
-            Extras = extras;
-        }
-
         /// <summary>Builds an AdRequest.</summary>
         public class Builder
         {
-            private readonly Dictionary<string, string> extras = new Dictionary<string, string>();
-
             public Builder AddExtra(string key, string value)
             {
-                extras[key] = value;
                 return this;
             }
 
             public AdRequest Build()
             {
-                return new AdRequest(new Dictionary<string, string>(extras));
+                return new AdRequest();
             }
         }
     }
 
-    /// <summary>Banner size; 0 width means full screen width.</summary>
+    /// <summary>Banner size.</summary>
     public class AdSize
     {
-        public static readonly AdSize Banner = new AdSize(320, 50);
-        public static readonly AdSize SmartBanner = new AdSize(0, 50);
-
-        public int Width { get; private set; }
-        public int Height { get; private set; }
-
-        public AdSize(int width, int height)
-        {
-            Width = width;
-            Height = height;
-        }
+        public static readonly AdSize Banner = new AdSize();
+        public static readonly AdSize SmartBanner = new AdSize();
     }
 
     /// <summary>Where a banner sits.</summary>
@@ -73,22 +53,17 @@ namespace GoogleMobileAds.Api
     public class BannerView
     {
         public string AdUnitId { get; private set; }
-        public AdSize Size { get; private set; }
         public AdPosition Position { get; private set; }
-        public bool Loaded { get; private set; }
         public bool Visible { get; private set; }
-        public bool Destroyed { get; private set; }
 
         public BannerView(string adUnitId, AdSize size, AdPosition position)
         {
             AdUnitId = adUnitId;
-            Size = size;
             Position = position;
         }
 
         public void LoadAd(AdRequest request)
         {
-            Loaded = true;
             Visible = true;
         }
 
@@ -106,7 +81,6 @@ namespace GoogleMobileAds.Api
         public void Destroy()
         {
             Visible = false;
-            Destroyed = true;
         }
     }
 
@@ -117,7 +91,6 @@ namespace GoogleMobileAds.Api
 
         public string AdUnitId { get; private set; }
         public bool Shown { get; private set; }
-        public bool Destroyed { get; private set; }
         private bool loaded;
 
         public InterstitialAd(string adUnitId)
@@ -147,7 +120,6 @@ namespace GoogleMobileAds.Api
         public void Destroy()
         {
             loaded = false;
-            Destroyed = true;
         }
     }
 
@@ -170,7 +142,7 @@ namespace GoogleMobileAds.Api
         public event EventHandler<Reward> OnAdRewarded;
 
         public string AdUnitId { get; private set; }
-        public int ShownCount { get; private set; }
+        public bool Shown { get; private set; }
         private bool loaded;
 
         public void LoadAd(AdRequest request, string adUnitId)
@@ -187,7 +159,7 @@ namespace GoogleMobileAds.Api
         public void Show()
         {
             loaded = false;
-            ShownCount++;
+            Shown = true;
             Debug.Log("AdMob: rewarded video " + AdUnitId + " shown");
             if (OnAdRewarded != null)
                 OnAdRewarded(this, new Reward { Type = "Reward", Amount = 1 });

@@ -11,11 +11,7 @@ public class bl_MiniMap : MonoBehaviour
 /// <summary>An object shown as an icon on the minimap.</summary>
 public class bl_MiniMapItem : MonoBehaviour
 {
-    /// <summary>Whether the icon is hidden.</summary>
-    public bool Hidden { get; private set; }
-
     public void HideItem()
     {
-        Hidden = true;
     }
 }

@@ -1,7 +1,5 @@
 // Stand-in for Unity Ads (UnityEngine.Monetization): every placement is ready once Initialize
 // has run; showing prints it and answers Finished as a completed view. No network.
-using System.Collections.Generic;
-
 namespace UnityEngine.Monetization
 {
     /// <summary>How a shown ad ended.</summary>
@@ -13,18 +11,12 @@ namespace UnityEngine.Monetization
     /// <summary>Metadata (such as GDPR consent) sent to the SDK.</summary>
     public class MetaData
     {
-        public string Category { get; private set; }
-        public Dictionary<string, object> Values { get; private set; }
-
         public MetaData(string category)
         {
-            Category = category;
-            Values = new Dictionary<string, object>();
         }
 
         public void Set(string key, object value)
         {
-            Values[key] = value;
         }
     }
 
@@ -61,18 +53,15 @@ namespace UnityEngine.Monetization
     public static class Monetization
     {
         public static bool isInitialized { get; private set; }
-        public static List<MetaData> SentMetaData { get; private set; } = new List<MetaData>();
 
-        /// <summary>Fresh launch: not initialized, no metadata.</summary>
+        /// <summary>Fresh launch: not initialized.</summary>
         public static void ResetState()
         {
             isInitialized = false;
-            SentMetaData = new List<MetaData>();
         }
 
         public static void SetMetaData(MetaData metaData)
         {
-            SentMetaData.Add(metaData);
         }
 
         public static void Initialize(string gameId, bool testMode)

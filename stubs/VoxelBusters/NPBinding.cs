@@ -35,9 +35,6 @@ namespace VoxelBusters.NativePlugins
         /// <summary>A dialog waiting for the user to press one of its buttons.</summary>
         public class Dialog
         {
-            public string Title;
-            public string Message;
-            public string[] Buttons;
             public AlertDialogCompletion Callback;
         }
 
@@ -57,7 +54,7 @@ namespace VoxelBusters.NativePlugins
         {
             Debug.Log("Alert: " + _title + " | " + _message);
             Debug.Log("Buttons: " + string.Join(", ", _buttons));
-            OpenDialog = new Dialog { Title = _title, Message = _message, Buttons = _buttons, Callback = _onCompletion };
+            OpenDialog = new Dialog { Callback = _onCompletion };
         }
 
         /// <summary>The host presses a button of the open dialog: it closes and calls back with the label.</summary>

@@ -10,7 +10,6 @@ namespace VoxelBusters.NativePlugins
     [Flags]
     public enum NotificationType
     {
-        NONE = 0,
         BADGE = 1,
         SOUND = 2,
         ALERT = 4
@@ -19,11 +18,7 @@ namespace VoxelBusters.NativePlugins
     public enum eNotificationRepeatInterval
     {
         NONE,
-        MINUTE,
-        DAY,
-        WEEK,
-        MONTH,
-        YEAR
+        DAY
     }
 
     /// <summary>A local or remote notification.</summary>
@@ -76,15 +71,11 @@ namespace VoxelBusters.NativePlugins
             DidReceiveRemoteNotificationEvent = null;
         }
 
-        /// <summary>The kinds of notification the app asked to show.</summary>
-        public NotificationType RegisteredTypes { get; private set; }
-
         /// <summary>Scheduled local notifications by id, in scheduling order.</summary>
         public List<KeyValuePair<string, CrossPlatformNotification>> Scheduled { get; } = new List<KeyValuePair<string, CrossPlatformNotification>>();
 
         public void RegisterNotificationTypes(NotificationType _notificationTypes)
         {
-            RegisteredTypes = _notificationTypes;
         }
 
         public string ScheduleLocalNotification(CrossPlatformNotification _notification)

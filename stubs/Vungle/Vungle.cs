@@ -23,7 +23,6 @@ public class Vungle
     public static event Action<string, AdFinishedEventArgs> onAdFinishedEvent;
 
     public static Consent ConsentStatus { get; private set; }
-    public static bool Initialized { get; private set; }
     private static readonly HashSet<string> available = new HashSet<string>();
 
     /// <summary>Fresh launch: drops handlers, consent, loaded placements.</summary>
@@ -32,7 +31,6 @@ public class Vungle
         onInitializeEvent = null;
         onAdFinishedEvent = null;
         ConsentStatus = Consent.Undefined;
-        Initialized = false;
         available.Clear();
     }
 
@@ -53,7 +51,6 @@ public class Vungle
     {
         yield return null;
         UnityEngine.Object.Destroy(runner);
-        Initialized = true;
         if (onInitializeEvent != null)
             onInitializeEvent();
     }
