@@ -24,6 +24,8 @@ public static class Launch
     /// <summary>A first launch, with nothing saved; the splash screen is loaded.</summary>
     public static void Fresh()
     {
+        if (DataPath != null)
+            Directory.Delete(DataPath, true);
         DataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(DataPath);
         Restart();
