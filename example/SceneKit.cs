@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.Events;
@@ -7,29 +6,15 @@ using UnityEngine.UI;
 
 /// <summary>
 /// What a scene file holds, written as code: objects, their components and serialized values.
-/// Roots are built inactive and switched on at the end, so every component has its values before
-/// its Awake, as in a loaded scene.
+/// The engine holds back Awake and OnEnable while a scene is built, so every component has its
+/// values before its Awake, as in a loaded scene.
 /// </summary>
 public static class SceneKit
 {
-    static readonly List<GameObject> roots = new List<GameObject>();
-
     /// <summary>A root object of the scene being built.</summary>
     public static GameObject Root(string name, string tag = null)
     {
-        GameObject go = Obj(name, null, true, tag);
-        go.SetActive(false);
-        roots.Add(go);
-        return go;
-    }
-
-    /// <summary>Switches on the roots built since the last call (their own active flags kept).</summary>
-    public static void ActivateRoots()
-    {
-        List<GameObject> built = new List<GameObject>(roots);
-        roots.Clear();
-        foreach (GameObject go in built)
-            go.SetActive(true);
+        return Obj(name, null, true, tag);
     }
 
     public static GameObject Obj(string name, GameObject parent = null, bool active = true, string tag = null)

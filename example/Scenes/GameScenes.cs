@@ -15,17 +15,12 @@ public static partial class GameScenes
 {
     public static void Register()
     {
-        Engine.RegisterScene("SplashScreen", Wrap(SplashScreen));
-        Engine.RegisterScene("MainMenu", Wrap(MainMenu));
-        Engine.RegisterScene("LevelSelection", Wrap(LevelSelection));
-        Engine.RegisterScene("PlayerSelection", Wrap(PlayerSelection));
-        Engine.RegisterScene("LoadingScreen", Wrap(LoadingScreen));
-        Engine.RegisterScene("GamePlay", Wrap(GamePlay));
-    }
-
-    static System.Action Wrap(System.Action build)
-    {
-        return () => { build(); ActivateRoots(); };
+        Engine.RegisterScene("SplashScreen", SplashScreen);
+        Engine.RegisterScene("MainMenu", MainMenu);
+        Engine.RegisterScene("LevelSelection", LevelSelection);
+        Engine.RegisterScene("PlayerSelection", PlayerSelection);
+        Engine.RegisterScene("LoadingScreen", LoadingScreen);
+        Engine.RegisterScene("GamePlay", GamePlay);
     }
 
     /// <summary>The objects kept across scenes, and the splash screen.</summary>
