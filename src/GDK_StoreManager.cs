@@ -190,16 +190,17 @@ public class GDK_StoreManager : MonoBehaviour
     /// </summary>
     public void CurrencyItemPurchased(string item_identifier)
     {
-        switch (CurrencyItems.Find(item => item.Index == tempID).CurrencyType)
+        CurrencyItem purchased = CurrencyItems.Find(item => item.Index == tempID);
+        switch (purchased.CurrencyType)
         {
             case CurrencyTypes.Coins:
-                SaveData.Instance.Coins += CurrencyItems.Find(item => item.Index == tempID).AmountToGive;
+                SaveData.Instance.Coins += purchased.AmountToGive;
                 break;
             default:
                 break;
         }
         GDK_SaveLoad.SaveProgress();
-        NPBinding.UI.ShowAlertDialogWithSingleButton("Item Purchased", CurrencyItems.Find(item => item.Index == tempID).DisplayMessage, "Ok", null);
+        NPBinding.UI.ShowAlertDialogWithSingleButton("Item Purchased", purchased.DisplayMessage, "Ok", null);
 
         if (GameManager.Instance.IsSFXControllerAvailable())
         {
