@@ -79,13 +79,14 @@ namespace UnityEngine
             (pressed, queued) = (queued, pressed);
             queued.Clear();
             SceneManager.Tick();
-            foreach (Behaviour b in Live())
+            List<Behaviour> live = Live();
+            foreach (Behaviour b in live)
                 if (!b.started && b.enabledCalled && !b.destroyed)
                 {
                     b.started = true;
                     Call(b, "Start");
                 }
-            foreach (Behaviour b in Live())
+            foreach (Behaviour b in live)
                 if (b.started && b.enabledCalled && !b.destroyed)
                     Call(b, "Update");
             Scheduler.RunCoroutines();
