@@ -6,6 +6,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
@@ -41,34 +42,19 @@ namespace UnityEngine
         static bool IsAsset(Type t) =>
             typeof(Object).IsAssignableFrom(t) && !typeof(GameObject).IsAssignableFrom(t) && !typeof(Component).IsAssignableFrom(t);
 
-        static Type ElementType(Type t) =>
-            t.IsArray ? t.GetElementType()
-            : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
-
         static bool IsSerializable(Type t)
         {
-            Type element = ElementType(t);
+            Type element = Serialization.ElementType(t);
             if (element != null)
-                return ElementType(element) == null && IsSerializable(element);
+                return Serialization.ElementType(element) == null && IsSerializable(element);
             return t.IsPrimitive || t.IsEnum || t == typeof(string) || IsAsset(t)
                 || (t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly);
         }
 
         class FieldResolver : DefaultContractResolver
         {
-            protected override List<MemberInfo> GetSerializableMembers(Type objectType)
-            {
-                List<MemberInfo> members = new List<MemberInfo>();
-                for (Type t = objectType; t != null && t != typeof(object) && t != typeof(Object); t = t.BaseType)
-                {
-                    List<MemberInfo> own = new List<MemberInfo>();
-                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && IsSerializable(f.FieldType))
-                            own.Add(f);
-                    members.InsertRange(0, own);
-                }
-                return members;
-            }
+            protected override List<MemberInfo> GetSerializableMembers(Type objectType) =>
+                Serialization.Fields(objectType).Where(f => IsSerializable(f.FieldType)).ToList<MemberInfo>();
 
             protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
             {
@@ -77,7 +63,7 @@ namespace UnityEngine
                 Type type = ((FieldInfo)member).FieldType;
                 if (IsAsset(type))
                     property.Converter = new AssetConverter();
-                else if (ElementType(type) != null && IsAsset(ElementType(type)))
+                else if (Serialization.ElementType(type) != null && IsAsset(Serialization.ElementType(type)))
                     property.ItemConverter = new AssetConverter();
                 return property;
             }

@@ -26,7 +26,7 @@ namespace UnityEngine
             new ConditionalWeakTable<UnityEvent, List<PersistentCall>>();
 
         /// <summary>Public and [SerializeField] instance fields, not readonly or [NonSerialized], base classes first.</summary>
-        static IEnumerable<FieldInfo> Fields(Type type)
+        internal static IEnumerable<FieldInfo> Fields(Type type)
         {
             List<FieldInfo> fields = new List<FieldInfo>();
             for (Type t = type; t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
@@ -35,7 +35,7 @@ namespace UnityEngine
             return fields;
         }
 
-        static Type ElementType(Type t) =>
+        internal static Type ElementType(Type t) =>
             t.IsArray ? t.GetElementType() : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
 
         /// <summary>Values the engine serializes: primitives, strings, structs, object references, [Serializable]
