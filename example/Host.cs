@@ -45,52 +45,61 @@ public static class Host
             return !Engine.QuitRequested;
         string verb = line.Split(' ')[0];
         string rest = line.Substring(verb.Length).Trim();
-        switch (verb)
+        try
         {
-            case "wait":
-                Engine.Run(float.Parse(rest, CultureInfo.InvariantCulture));
-                break;
-            case "tap":
-                Button button = Active(rest)?.GetComponent<Button>();
-                if (button == null || !button.interactable)
-                    Console.WriteLine("No button to tap: " + rest);
-                else
-                    button.onClick.Invoke();
-                break;
-            case "call":
-                Call(rest);
-                break;
-            case "slide":
-                Slider slider = Active(Head(rest))?.GetComponent<Slider>();
-                if (slider == null)
-                    Console.WriteLine("No slider: " + Head(rest));
-                else
-                    slider.value = float.Parse(Last(rest), CultureInfo.InvariantCulture);
-                break;
-            case "enter":
-            case "exit":
-                Trigger(verb == "enter", Head(rest), Last(rest));
-                break;
-            case "press":
-                Engine.Press(rest);
-                break;
-            case "answer":
-                NPBinding.UI.Answer(rest);
-                break;
-            case "show":
-                GameObject shown = Engine.FindAny(rest);
-                Console.Write(shown == null ? "No object: " + rest + "\n" : Tree(shown, ""));
-                foreach (string drawn in GUI.Drawn)
-                    Console.WriteLine("GUI " + drawn);
-                break;
-            case "save":
-                Console.WriteLine("Saved progress: " + PlayerPrefs.GetString("SaveData", "(none)"));
-                break;
-            case "quit":
-                return false;
-            default:
-                Console.WriteLine("Unknown command: " + verb);
-                break;
+            switch (verb)
+            {
+                case "wait":
+                    Engine.Run(float.Parse(rest, CultureInfo.InvariantCulture));
+                    break;
+                case "tap":
+                    Button button = Active(rest)?.GetComponent<Button>();
+                    if (button == null || !button.interactable)
+                        Console.WriteLine("No button to tap: " + rest);
+                    else
+                        button.onClick.Invoke();
+                    break;
+                case "call":
+                    Call(rest);
+                    break;
+                case "slide":
+                    Slider slider = Active(Head(rest))?.GetComponent<Slider>();
+                    if (slider == null)
+                        Console.WriteLine("No slider: " + Head(rest));
+                    else
+                        slider.value = float.Parse(Last(rest), CultureInfo.InvariantCulture);
+                    break;
+                case "enter":
+                case "exit":
+                    Trigger(verb == "enter", Head(rest), Last(rest));
+                    break;
+                case "press":
+                    Engine.Press(rest);
+                    break;
+                case "answer":
+                    NPBinding.UI.Answer(rest);
+                    break;
+                case "show":
+                    GameObject shown = Engine.FindAny(rest);
+                    Console.Write(shown == null ? "No object: " + rest + "\n" : Tree(shown, ""));
+                    foreach (string drawn in GUI.Drawn)
+                        Console.WriteLine("GUI " + drawn);
+                    break;
+                case "save":
+                    Console.WriteLine("Saved progress: " + PlayerPrefs.GetString("SaveData", "(none)"));
+                    break;
+                case "quit":
+                    return false;
+                default:
+                    Console.WriteLine("Unknown command: " + verb);
+                    break;
+            }
+        }
+        catch (Exception e)
+        {
+            // As the engine does with a handler that throws, and with what a player could not do: logged, play goes on.
+            e = e is TargetInvocationException ? e.InnerException : e;
+            Debug.LogError(e.GetType().Name + ": " + e.Message);
         }
         Engine.Step();
         return !Engine.QuitRequested;
@@ -119,8 +128,9 @@ public static class Host
             return;
         }
         var parameters = target.Value.method.GetParameters();
-        object[] args = parameters.Length == 0 ? new object[0]
-            : new[] { Convert.ChangeType(m.Groups[3].Value, parameters[0].ParameterType, CultureInfo.InvariantCulture) };
+        Type type = parameters.Length == 0 ? null : parameters[0].ParameterType;
+        object[] args = type == null ? new object[0]
+            : new[] { type.IsEnum ? Enum.Parse(type, m.Groups[3].Value) : Convert.ChangeType(m.Groups[3].Value, type, CultureInfo.InvariantCulture) };
         target.Value.method.Invoke(target.Value.c, args);
     }
 
