@@ -47,12 +47,12 @@ public abstract class Fader : MonoBehaviour
 
     public Fader FadeIn(float time)
     {
-        return AddTask(new FaderTask { State = FadeState.In, Time = time });
+        return AddTask(new FaderTask { State = FadeState.In, Time = time, action = new CoverFadingAction(this, FadeDirection.In, time) });
     }
 
     public Fader FadeOut(float time)
     {
-        return AddTask(new FaderTask { State = FadeState.Out, Time = time });
+        return AddTask(new FaderTask { State = FadeState.Out, Time = time, action = new CoverFadingAction(this, FadeDirection.Out, time) });
     }
 
     public Fader LoadLevel(string name)
@@ -73,14 +73,13 @@ public abstract class Fader : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs each task's fade, then its actions, then its post delay, before the next task.
+    /// Runs each task's actions, one task after another.
     /// </summary>
     private IEnumerator RunTasks()
     {
         while (tasks.Count > 0)
         {
             FaderTask task = tasks.Dequeue();
-            yield return StartCoroutine(RunStep(Fade(task)));
             if (task.action != null)
             {
                 yield return StartCoroutine(RunStep(task.action.Execute()));
@@ -88,10 +87,6 @@ public abstract class Fader : MonoBehaviour
             if (task.pAction != null)
             {
                 yield return StartCoroutine(RunStep(task.pAction.Execute(task.pActionParameters)));
-            }
-            if (task.PostDelay > 0f)
-            {
-                yield return new WaitForSecondsRealtime(task.PostDelay);
             }
         }
 
@@ -117,20 +112,24 @@ public abstract class Fader : MonoBehaviour
         }
     }
 
-    private IEnumerator Fade(FaderTask task)
+    /// <summary>
+    /// Moves the cover's alpha from 0 to 1 (In) or back (Out).
+    /// </summary>
+    private class CoverFadingAction : GameObjectFadingAction
     {
-        if (task.State == FadeState.None)
+        private readonly Fader fader;
+
+        public CoverFadingAction(Fader fader, FadeDirection direction, float time)
         {
-            yield break;
+            this.fader = fader;
+            this.direction = direction;
+            this.time = time;
         }
 
-        float from = task.State == FadeState.In ? 0f : 1f;
-        for (float elapsed = 0f; elapsed < task.Time; elapsed += Time.unscaledDeltaTime)
+        protected override void Apply(float value)
         {
-            alpha = Mathf.Lerp(from, 1f - from, elapsed / task.Time);
-            yield return null;
+            fader.alpha = value;
         }
-        alpha = 1f - from;
     }
 
     private class LoadLevelAction : IParametrizedAction
