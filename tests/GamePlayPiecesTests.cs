@@ -5,14 +5,11 @@ using Xunit;
 
 public class GamePlayPiecesTests
 {
-    static readonly string[] toLevel1 = { "wait 4", "tap ConsentAccept", "wait 1", "tap PlayLevels", "wait 2", "tap Next", "wait 3",
-        "tap InterstitialDismiss", "wait 1", "tap Play", "wait 6", "tap HideBrief" };
-
     /// <summary>A first launch played through the menus to level 1, its briefing closed, then the commands.</summary>
     static string Play(params string[] commands)
     {
-        Launch.Fresh();
-        return Launch.Run(toLevel1.Concat(commands).ToArray());
+        Launch.ToLevel1();
+        return Launch.Run(commands);
     }
 
     static T Find<T>(string name) => Engine.FindAny(name).GetComponent<T>();
@@ -63,7 +60,7 @@ public class GamePlayPiecesTests
         Assert.Contains("WeaponSlot (not interactable)", shown);
         Assert.True(Find<WeaponBehavior>("Pistol").haveWeapon);
         Launch.Restart();
-        Launch.Run(toLevel1);
+        Launch.Run(new[] { "wait 4" }.Concat(Launch.MenusToLevel1).ToArray());
         Assert.True(Find<WeaponBehavior>("Pistol").haveWeapon);
         Assert.True(Engine.FindAny("WeaponSelect").activeSelf);
     }

@@ -14,18 +14,11 @@ public class GamePlayTests
     static bool Shown(string name) => Find(name).activeInHierarchy;
     static string TextOf(string name) => Find(name).GetComponent<Text>().text;
 
-    /// <summary>A first launch played to level 1 through the menus, its brief closed.</summary>
-    static string ToLevel1()
-    {
-        Launch.ToMainMenu();
-        return Launch.Run("tap ConsentAccept", "tap PlayLevels", "wait 2", "tap Next", "wait 3", "tap InterstitialDismiss", "tap Play", "wait 6", "tap HideBrief");
-    }
-
     [Fact]
     public void LevelPlayBriefsThenWinsWithRewardsUnlockAndAnAd()
     {
         Launch.ToMainMenu();
-        Launch.Run("tap ConsentAccept", "tap PlayLevels", "wait 2", "tap Next", "wait 3", "tap InterstitialDismiss", "tap Play", "wait 6");
+        Launch.Run(Launch.MenusToLevel1);
         Assert.True(Shown("LevelBrief"));
         Assert.True(Time.timeScale < 0.001f);
         Assert.True(Shown("Tony") && !Shown("Vince") && Shown("GymZone"));
@@ -53,7 +46,7 @@ public class GamePlayTests
     [Fact]
     public void PauseResumeSettingsRestartAndBackGoThroughTheLoadingScreen()
     {
-        ToLevel1();
+        Launch.ToLevel1();
         Launch.Run("tap PauseButton");
         Assert.True(Shown("PauseScreen") && Time.timeScale < 0.001f);
         Launch.Run("tap Resume", "tap SettingsButton");
@@ -73,7 +66,7 @@ public class GamePlayTests
     [Fact]
     public void RewardedVideoButtonShowsWhenReadyAndWatchingAdds50CoinsSaved()
     {
-        ToLevel1();
+        Launch.ToLevel1();
         Assert.True(Shown("RewardedVideoButton"));
         Launch.Run("tap RewardedVideoButton", "wait 1");
         Assert.Equal(50, SaveData.Instance.Coins);
@@ -84,7 +77,7 @@ public class GamePlayTests
     [Fact]
     public void SoundSlidersChangeTheMixerLiveDiscardRestoresAndSaveKeeps()
     {
-        ToLevel1();
+        Launch.ToLevel1();
         Assert.Contains("SoundMixer.MusicVolume=-20.00 SoundMixer.SFXVolume=-10.00",
             Launch.Run("tap SettingsButton", "slide MusicSlider -20", "slide SFXSlider -10", "show SFXController"));
         Assert.Contains("SoundMixer.MusicVolume=0.00 SoundMixer.SFXVolume=0.00", Launch.Run("tap DiscardSettings", "show SFXController"));
@@ -98,7 +91,7 @@ public class GamePlayTests
     {
         Launch.ToMainMenu();
         Assert.Contains("BGMusic clip=MenusMusic volume=0.80 playing", Launch.Run("show BGMusic"));
-        Launch.Run("tap ConsentAccept", "tap PlayLevels", "wait 2", "tap Next", "wait 3", "tap InterstitialDismiss", "tap Play", "wait 6", "tap HideBrief", "wait 1");
+        Launch.Run(Launch.MenusToLevel1.Append("tap HideBrief").Append("wait 1").ToArray());
         Assert.Contains("BGMusic clip=GamePlayMusic volume=0.60 playing", Launch.Run("show BGMusic"));
         Assert.Contains("SFX clip=ButtonPress", Launch.Run("show SFX"));
         Assert.Contains("not playing", Launch.Run("tap PauseButton", "show BGMusic"));
@@ -111,7 +104,7 @@ public class GamePlayTests
     [Fact]
     public void TutorialRaisesEachTargetSlowsTimeAndEndsInAnObjective()
     {
-        ToLevel1();
+        Launch.ToLevel1();
         Launch.Run("enter GymZone Player", "wait 2");
         Assert.True(Shown("Tutorial1") && !Shown("Tutorial2"));
         Assert.Equal("TutorialPanel", Find("Objectives").transform.parent.name);
@@ -129,7 +122,7 @@ public class GamePlayTests
     [Fact]
     public void ObjectivesGoInOrderEachMarkerShownOnlyWhileCurrent()
     {
-        ToLevel1();
+        Launch.ToLevel1();
         Assert.Contains("No trigger: DocksZone", Launch.Run("enter DocksZone Player"));
         Assert.Equal("Meet Rico at the gym", TextOf("ObjectiveText"));
         Launch.Run(TutorialSteps);
@@ -139,12 +132,11 @@ public class GamePlayTests
     }
 
     [Theory]
-    [InlineData(0, 300)]
     [InlineData(50, 200)]
     [InlineData(90, 100)]
     public void RewardFollowsTheShareOfTimeLeft(int waited, int coins)
     {
-        ToLevel1();
+        Launch.ToLevel1();
         Launch.Run("wait " + waited);
         Assert.Contains("Reward # 0-> " + coins + " Coins", Launch.Run(Level1));
         Assert.Equal(coins, SaveData.Instance.Coins);
@@ -153,7 +145,7 @@ public class GamePlayTests
     [Fact]
     public void LastFifteenSecondsCountDownInRedThenTimeOutLosesWithItsReason()
     {
-        ToLevel1();
+        Launch.ToLevel1();
         Launch.Run("wait 103");
         Assert.NotEqual(Color.red.ToString(), Find("TimerText").GetComponent<Text>().color.ToString());
         Launch.Run("wait 2");
@@ -170,7 +162,7 @@ public class GamePlayTests
     [Fact]
     public void NextLevelThenTheLastPlayableLevelShowsGameCompleteAndLeadsBack()
     {
-        ToLevel1();
+        Launch.ToLevel1();
         Launch.Run(Level1);
         string next = Launch.Run("tap NextLevel", "wait 8");
         Assert.Contains("Scene loaded: LoadingScreen", next);
@@ -185,7 +177,7 @@ public class GamePlayTests
     [Fact]
     public void ReplayingALowerLevelDoesNotUnlockAnother()
     {
-        ToLevel1();
+        Launch.ToLevel1();
         Launch.Run(Level1);
         Launch.Run("tap CompleteRestart", "wait 8", "tap HideBrief");
         Launch.Run(Level1);

@@ -68,4 +68,14 @@ public static class Launch
         Fresh();
         return Run("wait 4");
     }
+
+    /// <summary>From the main menu through level and player selection into level 1, its brief still open.</summary>
+    public static readonly string[] MenusToLevel1 =
+        { "tap ConsentAccept", "tap PlayLevels", "wait 2", "tap Next", "wait 3", "tap InterstitialDismiss", "tap Play", "wait 6" };
+
+    /// <summary>A fresh launch played through the menus into level 1, its brief closed.</summary>
+    public static string ToLevel1()
+    {
+        return ToMainMenu() + Run(MenusToLevel1) + Run("tap HideBrief");
+    }
 }

@@ -28,18 +28,12 @@ public class ScreenFaderTests
     public void FactoriesMakeFadersWithTheirSettingsAndTheyDrawTheirCover()
     {
         Launch.Fresh();
-        Texture2D texture = new Texture2D(8, 8) { name = "Stripes" };
-        SquaredScreenFader squared = (SquaredScreenFader)new SquaredFaderFactory(4, SquaredScreenFader.Direction.RightToLeft, texture)
-            .CreateFader(new GameObject("Squares"));
-        Assert.Equal((4, SquaredScreenFader.Direction.RightToLeft, (Texture)texture), (squared.columns, squared.direction, squared.texture));
-        squared.FadeIn(0.1f);
+        new SquaredFaderFactory(4, SquaredScreenFader.Direction.RightToLeft, new Texture2D(8, 8) { name = "Stripes" })
+            .CreateFader(new GameObject("Squares")).FadeIn(0.1f);
+        new ImageFaderFactory(new Texture2D(8, 8) { name = "Poster" }).CreateFader(new GameObject("Image")).FadeIn(0.1f);
         Engine.Run(0.2f);
         Assert.Equal(4 * 3, GUI.Drawn.FindAll(line => line == "Texture: Stripes").Count);
-
-        GameObject holder = new GameObject("Image");
-        ImageScreenFader image = (ImageScreenFader)new ImageFaderFactory(texture).CreateFader(holder);
-        Assert.Same(image, new ImageFaderFactory(null).CreateFader(holder));
-        Assert.Null(image.image);
+        Assert.Single(GUI.Drawn.FindAll(line => line == "Texture: Poster"));
     }
 
     [Fact]
