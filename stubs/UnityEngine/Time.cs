@@ -10,7 +10,6 @@ namespace UnityEngine
         public static float time => (float)now;
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float unscaledTime => (float)unscaledNow;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
 
