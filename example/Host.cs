@@ -1,11 +1,9 @@
 using System;
 using System.Globalization;
-using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Reflection;
 using System.Text;
-using System.Text.RegularExpressions;
 using AdServer;
 using UnityEngine;
 using UnityEngine.Audio;
@@ -59,9 +57,6 @@ public static class Host
                     else
                         button.onClick.Invoke();
                     break;
-                case "call":
-                    Call(rest);
-                    break;
                 case "slide":
                     Slider slider = Active(Head(rest))?.GetComponent<Slider>();
                     if (slider == null)
@@ -112,26 +107,6 @@ public static class Host
     {
         GameObject go = Engine.FindAny(name);
         return go != null && go.activeInHierarchy ? go : null;
-    }
-
-    /// <summary>What a button wired to that handler does: the first behaviour with that method.</summary>
-    static void Call(string rest)
-    {
-        Match m = Regex.Match(rest, @"^(.+?)\.(\w+)(?:\s+(.*))?$");
-        GameObject go = m.Success ? Active(m.Groups[1].Value) : null;
-        var target = go?.GetComponents<MonoBehaviour>()
-            .Select(c => (c, method: c.GetType().GetMethods().FirstOrDefault(x => x.Name == m.Groups[2].Value)))
-            .FirstOrDefault(x => x.method != null);
-        if (target == null || target.Value.c == null)
-        {
-            Console.WriteLine("Nothing to call: " + rest);
-            return;
-        }
-        var parameters = target.Value.method.GetParameters();
-        Type type = parameters.Length == 0 ? null : parameters[0].ParameterType;
-        object[] args = type == null ? new object[0]
-            : new[] { type.IsEnum ? Enum.Parse(type, m.Groups[3].Value) : Convert.ChangeType(m.Groups[3].Value, type, CultureInfo.InvariantCulture) };
-        target.Value.method.Invoke(target.Value.c, args);
     }
 
     /// <summary>Something tagged `tag` enters or leaves the trigger on `name`.</summary>

@@ -64,8 +64,14 @@ public class AdKitTests
     public void SequencesShowByIndexAlternateHideAndReward()
     {
         Started();
-        string output = Launch.Run("call EMDemo.ShowBannerAd 0", "call EMDemo.ShowInterstitialAd 1", "call EMDemo.ShowInterstitialAd 1",
-            "call EMDemo.ShowNativeAd 0");
+        string output = Logged(() =>
+        {
+            Kit.ShowBannerAd(0);
+            Kit.ShowInterstitialAd(1);
+            Kit.ShowInterstitialAd(1);
+            Kit.ShowNativeAd(0);
+            Launch.Run("wait 0.1");
+        });
         Assert.Contains("AdMob: banner admob-gp-banner shown at Bottom", output);
         Assert.Contains("Audience Network: interstitial fb-gp-interstitial shown\n", output);
         Assert.Contains("AdColony: interstitial adcolony-gp-zone shown\n", output);
@@ -74,10 +80,15 @@ public class AdKitTests
         Assert.Equal("Install", native.NativeUI.callToActionButton.GetComponentInChildren<Text>().text);
         Assert.Equal(1f, native.NativeCanvas.alpha);
 
-        Assert.Contains("Facebook Banner Destroyed.", Launch.Run("call EMDemo.HideBannerAd", "call EMDemo.HideNativeAd"));
+        Assert.Contains("Facebook Banner Destroyed.", Logged(() =>
+        {
+            Kit.HideBannerAd();
+            Kit.HideNativeAd();
+            Launch.Run("wait 0.1");
+        }));
         Assert.True(native == null);
         Assert.True(Kit.IsRewardedVideoAvailable(0));
-        Assert.Contains("Rewarded video call back Received.", Launch.Run("call EMDemo.ShowRewardedVideoAd 0"));
+        Assert.Contains("Rewarded video call back Received.", Logged(() => Kit.ShowRewardedVideoAd(0)));
     }
 
     [Fact]

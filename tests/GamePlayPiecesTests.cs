@@ -130,7 +130,7 @@ public class GamePlayPiecesTests
         Assert.NotNull(Engine.FindAny("Lock(Clone)"));
         Assert.False(Engine.FindAny("Tony").activeSelf);
         Assert.Equal("Meet Rico at the gym", Objective);
-        shown = Launch.Run("call Lock(Clone).Unlock", "enter DoorContainer Player", "press Fire1", "show Door");
+        shown = Launch.Run("press Submit", "enter DoorContainer Player", "press Fire1", "show Door");
         Assert.Contains("Door (animation playing)", shown);
         Assert.Equal("Learn the moves", Objective);
     }
@@ -146,7 +146,7 @@ public class GamePlayPiecesTests
     [Fact]
     public void FailedLockSoundsTheAlarmThatLosesTheLevel()
     {
-        Play("enter DoorContainer Player", "press Fire1", "call Lock(Clone).Fail", "wait 1.5");
+        Play("enter DoorContainer Player", "press Fire1", "press Cancel", "wait 1.5");
         Assert.True(Engine.FindAny("LevelFailed").activeSelf);
         Assert.Equal(GameState.GameLoose, GameManager.Instance.CurrentGameState);
         Assert.True(Engine.FindAny("Tony").activeSelf);
@@ -161,7 +161,7 @@ public class GamePlayPiecesTests
         Assert.False(Engine.FindAny("Window1").activeSelf);
         Engine.FindAny("Window1").SetActive(true);
         Find<OnEnableSettings>("DoorContainer").NeglectEffect = neglectEffect;
-        Launch.Run("enter DoorContainer Player", "press Fire1", "call Lock(Clone).Unlock");
+        Launch.Run("enter DoorContainer Player", "press Fire1", "press Submit");
         Assert.Equal(neglectEffect, Engine.FindAny("Window1").activeSelf);
         Assert.Equal(neglectEffect, Engine.FindAny("Window2").activeSelf);
     }

@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using VoxelBusters.NativePlugins;
 using Xunit;
 
 /// <summary>Jobs 1 to 5 and 7: splash, main menu, level and player selection, loading screen, progress.</summary>
@@ -65,8 +66,11 @@ public class MenuTests
         Assert.False(Find("3").GetComponent<Button>().interactable);
         Assert.True(Find("3").transform.GetChild(2).gameObject.activeSelf);
 
-        Launch.Run("call LevelSelection.UnlockAllLevels");
-        Assert.Equal(2, SaveData.Instance.Level);
+        Assert.Contains("Alert: Purchase Failed", Launch.Run("tap UnlockAllLevels"));
+        Assert.True(Find("UnlockAllLevels").activeSelf);
+        NPBinding.Billing.MarkPaidForTest(NPSettings.Billing.Products[1].ProductIdentifier);
+        Launch.Run("tap UnlockAllLevels");
+        Assert.False(SaveData.Instance.AllLevelsLock);
         Assert.False(Find("UnlockAllLevels").activeSelf);
         Assert.Contains("Scene loaded: PlayerSelection", Launch.Run("tap Next", "wait 2"));
         Assert.Contains("Scene loaded: LevelSelection", Launch.Run("tap Back", "wait 2"));

@@ -92,7 +92,8 @@ public class StoreTests
     {
         Launch.ToMainMenu();
         Paid(product);
-        Assert.DoesNotContain("Purchase Failed", Launch.Run("call InAppController.BuyInAppProduct " + product));
+        Assert.DoesNotContain("Purchase Failed", Launch.Run("tap " + new[] { "RemoveAds", "PlayLevels", "BuyAllButton" }[product],
+            "wait 2", product == 1 ? "tap UnlockAllLevels" : "wait 0"));
         Launch.Restart();
         Launch.Run("wait 4");
         Assert.Equal(adsRemoved, SaveData.Instance.RemoveAds);

@@ -1,6 +1,7 @@
 // Stand-in for the Lock Hacking toolkit's lock puzzles (LHLock, LHSafeLock, LHBombLock, LHPanelLock). A container
 // spawns one, hands it itself (lockParent) and the player (activator), and switches both off; the puzzle itself
-// is not modelled: solving it (Unlock) or failing it (Fail) switches them back on and closes the lock.
+// is not modelled: the player solves it with the input button Submit (Unlock) or fails it with Cancel (Fail),
+// which switches both back on and closes the lock.
 using UnityEngine;
 
 namespace LHToolkit
@@ -14,6 +15,15 @@ namespace LHToolkit
         public Transform lockParent;
         /// <summary>The player, switched off while the lock is open.</summary>
         public GameObject activator;
+
+        /// <summary>The player's play of the puzzle: Submit solves it, Cancel fails it.</summary>
+        void Update()
+        {
+            if (Engine.IsPressed("Submit"))
+                Unlock();
+            else if (Engine.IsPressed("Cancel"))
+                Fail();
+        }
 
         /// <summary>The puzzle is solved: the container is unlocked and both come back.</summary>
         public void Unlock()
