@@ -776,9 +776,11 @@ public class GDK_GameController : MonoBehaviour
         if (EnableBriefing && CompletedObjectives == 0)
         {
                 // The existing note says disabling the text before setting it avoids a bounds
-                // error when best fit is used. Keep this order: disable first, then set the text.
+                // error when best fit is used. Keep this order: disable first, set the text, then
+                // enable it again so the brief is seen.
                 Interface.BriefingText.enabled = false; // This line avoid unity NanBounds error while setting text in the highlight stage. Use it only when BestFitMode is set to Unity
             Interface.BriefingText.text = Levels[currentLevel - 1].LevelBrief; // Need to be set Here for the Nan Exception
+            Interface.BriefingText.enabled = true;
             Interface.LevelBrief.SetActive(true);
             // Pauses the game with a near-zero timeScale while the briefing shows. It applies only
             // when CompletedObjectives is 0, so it runs once per level at the first objective.

@@ -6,7 +6,7 @@ using Xunit;
 /// <summary>Jobs 8 to 14: level play, survival, pause and settings, rewarded video, sound settings, sound, tutorial.</summary>
 public class GamePlayTests
 {
-    static readonly string[] TutorialSteps = { "enter GymZone Player", "wait 2", "tap TutorialNext1", "wait 2", "tap TutorialNext2", "wait 1" };
+    static readonly string[] TutorialSteps = { "enter GymZone Player", "wait 2", "tap Tutorial1", "wait 2", "tap Tutorial2", "wait 1" };
     static readonly string[] Level1 = TutorialSteps.Concat(new[] { "enter DocksZone Player", "wait 2" }).ToArray();
     static readonly string[] Level2 = { "tap HideBrief", "enter WarehouseZone Player", "enter SafeHouseZone Player", "wait 2" };
 
@@ -19,7 +19,8 @@ public class GamePlayTests
     {
         Launch.ToMainMenu();
         Launch.Run(Launch.MenusToLevel1);
-        Assert.True(Shown("LevelBrief"));
+        Assert.True(Shown("LevelBrief") && Find("BriefingText").GetComponent<Text>().enabled);
+        Assert.StartsWith("Rico: Welcome to the city.", TextOf("BriefingText"));
         Assert.True(Time.timeScale < 0.001f);
         Assert.True(Shown("Tony") && !Shown("Vince") && Shown("GymZone"));
         Assert.Equal("Meet Rico at the gym", TextOf("ObjectiveText"));
@@ -109,13 +110,16 @@ public class GamePlayTests
         Assert.True(Shown("Tutorial1") && !Shown("Tutorial2"));
         Assert.Equal("TutorialPanel", Find("Objectives").transform.parent.name);
         Assert.Equal(0.25f, Time.timeScale);
-        Launch.Run("tap TutorialNext1", "wait 2");
+        Launch.Run("tap Tutorial1", "wait 2");
         Assert.True(!Shown("Tutorial1") && Shown("Tutorial2"));
         Assert.Equal("HUD", Find("Objectives").transform.parent.name);
         Assert.Equal("TutorialPanel", Find("PauseButton").transform.parent.name);
-        Launch.Run("tap TutorialNext2");
-        Assert.True(!Shown("TutorialPanel") && Time.timeScale == 1f);
+        Launch.Run("tap Tutorial2");
+        Assert.True(!Shown("TutorialPanel") && !Shown("Tutorial2") && Time.timeScale == 1f);
         Assert.Equal("HUD", Find("PauseButton").transform.parent.name);
+        Assert.Equal("Reach the docks", TextOf("ObjectiveText"));
+        // No panel stays after the last instruction, so no further tap completes another objective.
+        Assert.Contains("No button to tap: Tutorial2", Launch.Run("tap Tutorial2"));
         Assert.Equal("Reach the docks", TextOf("ObjectiveText"));
     }
 

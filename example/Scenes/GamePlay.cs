@@ -18,8 +18,8 @@ public static partial class GameScenes
     ///   RewardsPanel (CoinsReward), PawnShopScreen (PawnShopCoins) and StoreScreen (StoreShopCoins), both inactive.
     /// - Level1 (Tutorial, Spawns/PlayerSpawn, GymZone, DocksZone), 2:00: "Meet Rico at the gym" (GymZone; done, it
     ///   switches the Tutorial on), "Learn the moves" (the tutorial's end), "Reach the docks" (DocksZone). Tutorial
-    ///   holds GameTutorial, TutorialPanel (the layer targets are raised onto) and Tutorial1/TutorialNext1,
-    ///   Tutorial2/TutorialNext2.
+    ///   holds GameTutorial, TutorialPanel (the layer targets are raised onto), with the
+    ///   instruction panels Tutorial1 and Tutorial2 under it, each tapped to go on.
     /// - Level2 (Spawns/PlayerSpawn, WarehouseZone, SafeHouseZone, CrowbarSpawn), 1:30: "Break into the warehouse",
     ///   "Escape to the safe house". The zones are the objective markers, each an EnterTriggerCheck.
     /// - Crowbar: Level2's item.
@@ -124,9 +124,8 @@ public static partial class GameScenes
         (string text, Transform target)[] lines = { ("Follow the marker to each objective.", objectives.transform), ("Tap here to pause the game.", pause.transform) };
         for (int i = 0; i < lines.Length; i++)
         {
-            GameObject step = Obj("Tutorial" + (i + 1), tutorialHolder);
+            GameObject step = Btn("Tutorial" + (i + 1), tutorialPanel).gameObject;
             Label("TutorialText" + (i + 1), step, lines[i].text);
-            Btn("TutorialNext" + (i + 1), step);
             steps.Add(new GameTutorial.Tutorial { QueueID = i + 1, Instruction = step, TargetObject = lines[i].target });
         }
         Add<GameTutorial>(tutorialHolder, ("TutorialPanel", tutorialPanel), ("InstructionDelay", 1f), ("TimeScale", 0.25f), ("Instructions", steps));

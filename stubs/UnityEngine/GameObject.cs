@@ -111,8 +111,9 @@ namespace UnityEngine
 
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
-        /// <summary>On this object or its children, depth first, active objects only.</summary>
-        public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
+        /// <summary>On this object or its children, depth first, active children only; as in the engine, the object
+        /// it is called on is searched even when inactive.</summary>
+        public T GetComponentInChildren<T>() => activeInHierarchy ? GetComponentsInChildren<T>().FirstOrDefault() : GetComponent<T>();
 
         public T[] GetComponentsInChildren<T>()
         {
