@@ -20,6 +20,8 @@ public class GamePlayPiecesTests
     public void PawnShopPaysForTheLootThenWarnsAndTheStoreTriggerOpensTheStore()
     {
         string shown = Play("enter Watch Player", "enter PawnShopTrigger Player", "tap Sell", "tap Sell", "show PawnShopScreen", "enter StoreTrigger Player");
+        // The loot is collected by the game's own component, not by one of the start's.
+        Assert.Same(typeof(GameManager).Assembly, Find<LootPickup>("Watch").GetType().Assembly);
         Assert.Contains("PawnShopCoins text=\"100\"", shown);
         Assert.Contains("Quantity text=\"0\"", shown);
         Assert.Contains("  PawnWarning\n", shown);

@@ -150,26 +150,3 @@ public static partial class GameScenes
         return new LHContainer.ActivateFunctions { Reciever = receiver.transform, FunctionName = function };
     }
 }
-
-/// <summary>
-/// Loot lying in a level, standing in for the game content (not part of this project) that collects items: the
-/// player walking into it adds one of item ItemNumber to the controller's collection, worth Value percent of the
-/// loot bar.
-/// </summary>
-public class LootPickup : MonoBehaviour
-{
-    public int ItemNumber;
-    public float Value;
-    public Image LootBar;
-
-    void OnTriggerEnter(Collider other)
-    {
-        if (other.tag == "Player")
-        {
-            GameManager.Instance.GC.ItemsCollection[ItemNumber]++;
-            GameManager.Instance.GC.ItmClctValues[ItemNumber] = Value;
-            LootBar.fillAmount += Value / 100f;
-            gameObject.SetActive(false);
-        }
-    }
-}
