@@ -89,6 +89,12 @@ public class AdKitTests
         Assert.True(native == null);
         Assert.True(Kit.IsRewardedVideoAvailable(0));
         Assert.Contains("Rewarded video call back Received.", Logged(() => Kit.ShowRewardedVideoAd(0)));
+
+        // After the hide, on through the scenes to the loading screen, whose row names native sequence 1.
+        output = Launch.Run(new[] { "wait 4" }.Concat(Launch.MenusToLevel1).ToArray());
+        Assert.Contains("Scene loaded: LoadingScreen", output);
+        Assert.DoesNotContain("Exception", output);
+        Assert.DoesNotContain("Please specify", output);
     }
 
     [Fact]
@@ -111,8 +117,7 @@ public class AdKitTests
     {
         Started();
         string output = Launch.Run("tap ShowBanner", "tap HideBanner", "tap ShowInterstitial", "tap ShowRewarded", "tap ShowNative",
-            "tap HideNative", "tap ShowHouseInterstitial", "tap ShowHeyzapInterstitial", "tap ShowHouseNative", "tap HideHouseNative",
-            "tap HideHouseIcon");
+            "tap HideNative");
         Assert.DoesNotContain("No button", output);
         Assert.Contains("EasyMonetizer: Displaying Primary network (ADMOBBANNER)", output);
         Assert.Contains("EasyMonetizer: Hide Banner Ads", output);
@@ -120,11 +125,18 @@ public class AdKitTests
         Assert.Contains("Rewarded video call back Received.", output);
         Assert.Contains("Audience Network: native ad fb-gp-native shown", output);
         Assert.Null(UnityEngine.Object.FindObjectOfType<EM_FacebookNativeAd>());
+        // The native ad is requested again after the hide; the reload then destroys its panel.
+        output = Launch.Run("wait 4", "tap ReloadScene", "wait 1");
+        Assert.Contains("Scene loaded: MainMenu", output);
+        Assert.DoesNotContain("Exception", output);
+
+        output = Launch.Run("tap ShowHouseInterstitial", "tap ShowHeyzapInterstitial", "tap ShowHouseNative", "tap HideHouseNative",
+            "tap HideHouseIcon");
+        Assert.DoesNotContain("No button", output);
         Assert.Null(UnityEngine.Object.FindObjectOfType<IconAdFunctionality>());
         Launch.Run("tap ShowHouseIcon", "tap ShowConsent");
         Assert.NotNull(UnityEngine.Object.FindObjectOfType<IconAdFunctionality>());
         Assert.True(Find("Consent-Dialogue(Clone)").activeInHierarchy);
-        Assert.Contains("Scene loaded: MainMenu", Launch.Run("tap ReloadScene"));
     }
 
     [Fact]
@@ -191,11 +203,11 @@ public class AdKitTests
     public void AnIndexWithNoSequenceShowsNothing()
     {
         Started();
-        string output = Logged(() => { Kit.ShowBannerAd(1); Kit.ShowInterstitialAd(2); Kit.ShowRewardedVideoAd(1); Kit.ShowNativeAd(1); });
+        string output = Logged(() => { Kit.ShowBannerAd(1); Kit.ShowInterstitialAd(2); Kit.ShowRewardedVideoAd(1); Kit.ShowNativeAd(2); });
         Assert.Contains("Please specify a sequence(Banner) at index: (1) in EMSettings !", output);
         Assert.Contains("Please specify a sequence(Interstitial) at index: (2) in EMSettings !", output);
         Assert.Contains("Please specify a sequence(Rewarded Video) at index: (1) in EMSettings !", output);
-        Assert.Contains("Please specify a sequence(Native Ad) at index: (1) in EMSettings !", output);
+        Assert.Contains("Please specify a sequence(Native Ad) at index: (2) in EMSettings !", output);
         Assert.DoesNotContain(" shown", output);
     }
 

@@ -307,10 +307,7 @@ namespace BrireLio.EasyMonetizer{
 
 		void InitNativeAds() {
 			if (nativeAdLogic == null) {
-				Instantiate (nativeAdPrefab.transform);
-				// Finds the component by scene search, so with more than one instance present any
-				// of them may be picked.
-				nativeAdLogic = FindObjectOfType<EM_FacebookNativeAd> ();
+				nativeAdLogic = Instantiate (nativeAdPrefab.transform).GetComponent<EM_FacebookNativeAd> ();
 				nativeAdLogic.EM_Native = this;
 				// The native UI starts invisible and ignores input until CreateNativeAd fills it.
 				nativeAdLogic.NativeCanvas.interactable = false;
