@@ -16,9 +16,9 @@ public class StoreTests
         Launch.ToMainMenu();
         Assert.True(Find("BuyAllButton").activeSelf);
         string output = Launch.Run("tap Share", "tap Rate", "tap BuyAllButton");
-        Assert.Contains("Share: City Gangster - Google Play Store\nCan you beat my score?", output);
+        Assert.Contains("Share: Sample Game - Google Play Store\nCan you beat my score?", output);
         Assert.Contains("Alert: Share Successfull", output);
-        Assert.Contains("Review: City Gangster", output);
+        Assert.Contains("Review: Sample Game", output);
         Assert.Contains("Alert: Purchase Failed", output);
 
         SystemInfo.deviceModel = "Amazon Fire HD";
