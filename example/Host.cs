@@ -29,6 +29,7 @@ public static class Host
         {
             adServer = AdServerHost.StartAsync().GetAwaiter().GetResult();
             HttpClient.DefaultProxy = new WebProxy(adServer);
+            WWW.TrustedRoot = AdServerHost.Certificate;
         }
         GameScenes.Register();
         SceneManager.LoadScene(0);

@@ -161,15 +161,15 @@ public class GDK_Initializer : MonoBehaviour {
 
 
 	string GetServerURL(){
-		return ("http://adconfig.example/products/easypromoter/files/gameAdVarStatus.php");
+		return ("https://adconfig.example/products/easypromoter/files/gameAdVarStatus.php");
 	}
 
 	string GetNetworkSequenceURL(){
-		return ("http://adconfig.example/products/easypromoter/files/getNetworkData.php");
+		return ("https://adconfig.example/products/easypromoter/files/getNetworkData.php");
 	}
 
 	string GetSceneAdStatusURL(){
-		return ("http://adconfig.example/products/easypromoter/files/fetchSelectiveSequenceAdStatus.php");
+		return ("https://adconfig.example/products/easypromoter/files/fetchSelectiveSequenceAdStatus.php");
 	}
 
 	#endregion

@@ -290,6 +290,7 @@ public class RavenAdsHandler : MonoBehaviour
             if (!string.IsNullOrEmpty(www.error))
             {
                 EasyMonetizer.ShowMessage("Failed To Fetch Icon Ad Image" + www.error);
+                iconRoutineRunning = false;
             }
             else
             {
@@ -365,14 +366,14 @@ public class RavenAdsHandler : MonoBehaviour
                 }
             }
         }
-        if (localAdName.Count > 0)
+        if (interstitialImageLink.Count > 0 && interstitialImageLink.TrueForAll(link => File.Exists(GetAdPath(link))))
         {
-            EasyMonetizer.ShowMessage("Native Ad Loading Successfully Completed with " + localAdName.Count + " Ads");
+            EasyMonetizer.ShowMessage("Native Ad Loading Successfully Completed with " + interstitialImageLink.Count + " Ads");
             IsNativeAdReady = true;
         }
         else
         {
-            EasyMonetizer.ShowMessage("Native Ad Loading Failed with 0 Ads Downloaded.");
+            EasyMonetizer.ShowMessage("Native Ad Loading Failed: not every Native Ad Image Downloaded.");
         }
         nativeAdRoutineRunning = false;
     }
@@ -466,6 +467,7 @@ public class RavenAdsHandler : MonoBehaviour
             if (!string.IsNullOrEmpty(www.error))
             {
                 EasyMonetizer.ShowMessage("Failed To Fetch Interstitial Ad Image :" + www.error);
+                interstitialRoutineRunning = false;
             }
             else
             {
@@ -708,15 +710,15 @@ public class RavenAdsHandler : MonoBehaviour
 
     string GetIDsFetchURL()
     {
-        return "http://promo.example/products/easypromoter/files/fetchCrossPromoAdId.php";
+        return "https://promo.example/products/easypromoter/files/fetchCrossPromoAdId.php";
     }
     string GetAdDataURL()
     {
-        return "http://promo.example/products/easypromoter/files/fetchCrossPromoAdDataV2.php";
+        return "https://promo.example/products/easypromoter/files/fetchCrossPromoAdDataV2.php";
     }
     string GetAdImageLink()
     {
-        return "http://promo.example/products/easypromoter/ads/";
+        return "https://promo.example/products/easypromoter/ads/";
     }
     #endregion
 

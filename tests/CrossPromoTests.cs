@@ -4,9 +4,9 @@ using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
 using System.Threading.Tasks;
+using AdServer;
 using BrireLio.EasyMonetizer;
 using Microsoft.AspNetCore.Builder;
-using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
 using UnityEngine;
 using Xunit;
@@ -65,6 +65,28 @@ public class CrossPromoTests
     }
 
     [Fact]
+    public async Task FailedImageDownloadsAreFetchedAgainAndTheNativeAdWaitsForItsImages()
+    {
+        string failing = "_ICON";
+        WebApplication fake = AdServerHost.Build(0, c => c.Request.Path.Value.Contains(failing) ? Task.FromResult(c.Response.StatusCode = 404) : AdServerHost.Answer(c));
+        await fake.StartAsync();
+        WebProxy proxy = new WebProxy(AdServerHost.ProxyUrl(fake));
+        Launch.ToMainMenu();
+        Assert.Contains("Failed To Fetch Icon Ad Image", RunThrough(proxy, "tap ConsentAccept", "wait 1"));
+        Launch.Run("tap ShowHouseIcon", "wait 1", "tap ShowHouseIcon");
+        Assert.NotNull(GameObject.Find("IconAd"));
+
+        failing = "_INTERSTITIAL";
+        Launch.ToMainMenu();
+        Assert.Contains("Failed To Fetch Native Ad Image", RunThrough(proxy, "tap ConsentAccept", "wait 1"));
+        await fake.StopAsync();
+        string printed = Launch.Run("tap ShowHouseNative", "wait 1", "tap ShowHouseNative", "tap ShowHouseInterstitial", "wait 1", "tap ShowHouseInterstitial");
+        Assert.DoesNotContain("Exception", printed);
+        Assert.NotNull(GameObject.Find("Native Ad"));
+        Assert.Contains("Showing RavenAds Interstitial Ad.", printed);
+    }
+
+    [Fact]
     public void RefusedSignatureLeavesTheSettingsAndShowsNoHouseAds()
     {
         Launch.Fresh();
@@ -97,15 +119,11 @@ public class CrossPromoTests
     [Fact]
     public async Task ShortSceneAdReplyLeavesTheSettingsAndTheInitializer()
     {
-        WebApplicationBuilder builder = WebApplication.CreateEmptyBuilder(new WebApplicationOptions());
-        builder.WebHost.UseKestrelCore();
-        WebApplication fake = builder.Build();
-        fake.Urls.Add("http://127.0.0.1:0");
-        fake.Run(c => c.Request.Path.Value.EndsWith("gameAdVarStatus.php") ? c.Response.WriteAsync("{\"showAds\":1,\"showCrossPromoAds\":1,\"testAds\":0}")
+        WebApplication fake = AdServerHost.Build(0, c => c.Request.Path.Value.EndsWith("gameAdVarStatus.php") ? c.Response.WriteAsync("{\"showAds\":1,\"showCrossPromoAds\":1,\"testAds\":0}")
             : c.Request.Path.Value.EndsWith("fetchSelectiveSequenceAdStatus.php") ? c.Response.WriteAsync("[]") : Task.FromResult(c.Response.StatusCode = 404));
         await fake.StartAsync();
         Launch.Fresh();
-        string printed = RunThrough(new WebProxy(fake.Urls.First()), "wait 1");
+        string printed = RunThrough(new WebProxy(AdServerHost.ProxyUrl(fake)), "wait 1");
         await fake.StopAsync();
         Assert.Contains("Inconsistent Data Returned.", printed);
         Assert.True(GDKSettings.IsCrossPromoEnabled());

@@ -1,17 +1,25 @@
 // Stand-in for the game's ad configuration server (adconfig.example) and cross-promotion server
 // (promo.example): a minimal ASP.NET Core app on 127.0.0.1 that answers the game's form posts from the
 // data files in AdServerData/ (one per bundle id) and serves blank PNG placeholders for the ad images.
-// The game's URLs stay as they are; the host points the process proxy here, so only the path is routed.
+// The game's https URLs stay as they are; the host points the process proxy here: the app takes the proxy's
+// CONNECT itself, then serves TLS with a self-signed certificate for both host names made at start
+// (the host makes the engine stand-in trust it), so only the path is routed. Plain http is not answered.
 using System;
+using System.Buffers;
 using System.Buffers.Binary;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
+using System.IO.Pipelines;
 using System.Linq;
+using System.Net;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Connections;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.Hosting;
@@ -26,24 +34,80 @@ namespace AdServer
         static WebApplication app;
         static Dictionary<string, JsonNode> games;
 
-        /// <summary>The bound address, http://127.0.0.1:port, while running.</summary>
+        /// <summary>The proxy address, http://127.0.0.1:port, while running.</summary>
         public static string BaseUrl { get; private set; }
 
-        /// <summary>Starts on 127.0.0.1 (port 0 takes a free port) and returns the bound address; returns it again when already running.</summary>
+        /// <summary>The self-signed certificate served for adconfig.example and promo.example.</summary>
+        public static X509Certificate2 Certificate { get; } = CreateCertificate();
+
+        /// <summary>Starts on 127.0.0.1 (port 0 takes a free port) and returns the proxy address; returns it again when already running.</summary>
         public static async Task<string> StartAsync(int port = 0)
         {
             if (app != null)
                 return BaseUrl;
             string dir = Path.Combine(Path.GetDirectoryName(typeof(AdServerHost).Assembly.Location), "AdServerData");
             games = Directory.GetFiles(dir, "*.json").ToDictionary(Path.GetFileNameWithoutExtension, f => JsonNode.Parse(File.ReadAllText(f)));
-            WebApplicationBuilder builder = WebApplication.CreateEmptyBuilder(new WebApplicationOptions());
-            builder.WebHost.UseKestrelCore();
-            app = builder.Build();
-            app.Urls.Add("http://127.0.0.1:" + port);
-            app.Run(Answer);
+            app = Build(port, Answer);
             await app.StartAsync();
-            BaseUrl = app.Urls.First();
+            BaseUrl = ProxyUrl(app);
             return BaseUrl;
+        }
+
+        /// <summary>An app on 127.0.0.1:port that a client reaches with it as its proxy: it takes the CONNECT, then TLS with Certificate, then answers each request.</summary>
+        public static WebApplication Build(int port, RequestDelegate answer)
+        {
+            WebApplicationBuilder builder = WebApplication.CreateEmptyBuilder(new WebApplicationOptions());
+            builder.WebHost.UseKestrelCore().ConfigureKestrel(kestrel => kestrel.Listen(IPAddress.Loopback, port, listen =>
+            {
+                listen.Use(next => async connection =>
+                {
+                    if (await Connected(connection))
+                        await next(connection);
+                });
+                listen.UseHttps(Certificate);
+            }));
+            WebApplication built = builder.Build();
+            built.Run(answer);
+            return built;
+        }
+
+        /// <summary>The proxy address of a started app.</summary>
+        public static string ProxyUrl(WebApplication started)
+        {
+            return "http://127.0.0.1:" + new Uri(started.Urls.First()).Port;
+        }
+
+        /// <summary>Reads a proxy's CONNECT head and answers that the tunnel is open; false for anything else.</summary>
+        static async Task<bool> Connected(ConnectionContext connection)
+        {
+            byte[] end = Encoding.ASCII.GetBytes("\r\n\r\n");
+            while (true)
+            {
+                ReadResult read = await connection.Transport.Input.ReadAsync();
+                SequenceReader<byte> head = new SequenceReader<byte>(read.Buffer);
+                if (head.TryReadTo(out ReadOnlySequence<byte> text, end))
+                {
+                    bool connect = Encoding.ASCII.GetString(text).StartsWith("CONNECT ");
+                    connection.Transport.Input.AdvanceTo(head.Position);
+                    if (!connect)
+                        return false;
+                    await connection.Transport.Output.WriteAsync(Encoding.ASCII.GetBytes("HTTP/1.1 200 Connection established\r\n\r\n"));
+                    return true;
+                }
+                if (read.IsCompleted)
+                    return false;
+                connection.Transport.Input.AdvanceTo(read.Buffer.Start, read.Buffer.End);
+            }
+        }
+
+        static X509Certificate2 CreateCertificate()
+        {
+            CertificateRequest request = new CertificateRequest("CN=adconfig.example", ECDsa.Create(ECCurve.NamedCurves.nistP256), HashAlgorithmName.SHA256);
+            SubjectAlternativeNameBuilder names = new SubjectAlternativeNameBuilder();
+            names.AddDnsName("adconfig.example");
+            names.AddDnsName("promo.example");
+            request.CertificateExtensions.Add(names.Build());
+            return request.CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddYears(1));
         }
 
         /// <summary>Stops the server.</summary>
@@ -63,7 +127,8 @@ namespace AdServer
             return app.WaitForShutdownAsync();
         }
 
-        static async Task Answer(HttpContext context)
+        /// <summary>Answers one of the game's requests from the data files.</summary>
+        public static async Task Answer(HttpContext context)
         {
             HttpRequest request = context.Request;
             string path = request.Path.Value ?? "";
@@ -175,7 +240,7 @@ namespace AdServer
         static async Task Main(string[] args)
         {
             string url = await AdServerHost.StartAsync(args.Length > 0 ? int.Parse(args[0]) : 8080);
-            Console.WriteLine("AdServer listening on " + url + " (Ctrl+C stops)");
+            Console.WriteLine("AdServer listening on " + url + ", a proxy to https://adconfig.example and https://promo.example (Ctrl+C stops)");
             await AdServerHost.WaitForShutdownAsync();
             await AdServerHost.StopAsync();
         }

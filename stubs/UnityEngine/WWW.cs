@@ -1,10 +1,12 @@
 // Stand-in for the Unity engine's WWW and WWWForm: a GET, or a POST of the form's fields, sent over
-// HttpClient with its default handler (so the process proxy setting applies); a coroutine that yields
+// HttpClient (the process proxy setting applies; https answers must chain to TrustedRoot when the host
+// sets one, as a device with that root installed, else to the system's roots); a coroutine that yields
 // it waits until the answer is in, which the first check awaits (a local server answers well within a frame),
 // so the reply is in by the next frame however fast the host runs frames.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -22,6 +24,9 @@ namespace UnityEngine
     /// <summary>One web request, running in the background from the moment it is made.</summary>
     public class WWW : CustomYieldInstruction, IDisposable
     {
+        /// <summary>The root certificate that https answers must chain to; null for the system's roots.</summary>
+        public static X509Certificate2 TrustedRoot;
+
         readonly CancellationTokenSource cancel = new CancellationTokenSource();
         readonly Task task;
         byte[] data;
@@ -39,7 +44,13 @@ namespace UnityEngine
         {
             try
             {
-                using (HttpClient client = new HttpClient())
+                SocketsHttpHandler handler = new SocketsHttpHandler();
+                if (TrustedRoot != null)
+                {
+                    handler.SslOptions.CertificateChainPolicy = new X509ChainPolicy { TrustMode = X509ChainTrustMode.CustomRootTrust };
+                    handler.SslOptions.CertificateChainPolicy.CustomTrustStore.Add(TrustedRoot);
+                }
+                using (HttpClient client = new HttpClient(handler))
                 using (HttpResponseMessage response = form == null
                     ? await client.GetAsync(url, cancel.Token)
                     : await client.PostAsync(url, new FormUrlEncodedContent(form.fields), cancel.Token))
