@@ -139,6 +139,16 @@ public class AdKitTests
         Assert.True(Find("Consent-Dialogue(Clone)").activeInHierarchy);
     }
 
+    [Theory]
+    [InlineData("ConsentAccept", "0")]
+    [InlineData("ConsentDecline", "1")]
+    public void AdMobAsksForNonPersonalizedAdsOnlyWithoutConsent(string answer, string npa)
+    {
+        Launch.Fresh();
+        Launch.Run("tap " + answer);
+        Assert.Equal(npa, GoogleMobileAds.Api.RewardBasedVideoAd.Instance.Request.Extras["npa"]);
+    }
+
     [Fact]
     public void UnansweredConsentAsksAgainAndAcceptingGivesConsent()
     {
@@ -158,6 +168,29 @@ public class AdKitTests
         Launch.Fresh();
         ((EMSettings)Resources.Load("BrireLio/EasyMonetizer/EMSettings")).Brand = brand;
         Assert.Contains("OpenURL: " + page, Launch.Run("tap ConsentPrivacyPolicy"));
+    }
+
+    [Fact]
+    public void TheNativeAdKeepsOnePanelWhenShownAgainOrRequestedAgain()
+    {
+        Started();
+        Launch.Run("tap ShowNative", "tap ShowNative", "tap HideNative");
+        Assert.Null(UnityEngine.Object.FindObjectOfType<EM_FacebookNativeAd>());
+        // The hide requests the native ad again after 3 seconds.
+        Launch.Run("wait 4", "tap ShowNative", "tap HideNative");
+        Assert.Null(UnityEngine.Object.FindObjectOfType<EM_FacebookNativeAd>());
+    }
+
+    [Fact]
+    public void AdColonySetUpAgainKeepsOneSetOfHandlers()
+    {
+        Started();
+        // What a failed configuration, or a request before it completed, does: set the network up again.
+        Kit.GetComponent<EM_AdColony>().InitializeNetwork(EMSettings.FetchAdColonyIDs(), true);
+        EMSettings.ResetNetworkSequences();
+        EMSettings.OverrideInterstitialNetworkSequence(false, 0, (int)InterstitialAdSequence.AdvertType.ADCOLONYVIDEOINTERSTITIAL, 0);
+        string[] opened = Logged(() => Kit.ShowInterstitialAd(0)).Split('\n').Where(l => l.Contains("AdColony.Ads.OnOpened called")).ToArray();
+        Assert.Single(opened);
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using System.Linq;
+using BrireLio.EasyMonetizer;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -73,6 +74,36 @@ public class GamePlayTests
         Assert.Equal(50, SaveData.Instance.Coins);
         Assert.Equal("50", TextOf("PawnShopCoins"));
         Assert.Contains("\"Coins\":50", PlayerPrefs.GetString("SaveData"));
+    }
+
+    [Theory]
+    [InlineData(RewardedAdSequence.AdvertType.VUNGLEREWARDEDVIDEO)]
+    [InlineData(RewardedAdSequence.AdvertType.FACEBOOKREWARDEDVIDEO)]
+    public void ARewardedVideoClosedEarlyAddsNoCoins(RewardedAdSequence.AdvertType network)
+    {
+        Launch.ToLevel1();
+        EMSettings.ResetNetworkSequences();
+        EMSettings.OverrideRewardedVideoNetworkSequence(false, 0, (int)network, 0);
+        if (network == RewardedAdSequence.AdvertType.VUNGLEREWARDEDVIDEO)
+            Vungle.CloseNextAdEarly = true;
+        else
+            AudienceNetwork.RewardedVideoAd.CloseNextEarly = true;
+        Assert.Contains("Displaying Primary network (" + network + ")", Launch.Run("tap RewardedVideoButton", "wait 1"));
+        Assert.Equal(0, SaveData.Instance.Coins);
+        Launch.Run("tap RewardedVideoButton", "wait 1");
+        Assert.Equal(50, SaveData.Instance.Coins);
+    }
+
+    [Fact]
+    public void WithNoAdMobRewardedUnitTheSecondaryNetworkServesTheRewardedVideo()
+    {
+        Launch.Fresh();
+        ((EMSettings)Resources.Load("BrireLio/EasyMonetizer/EMSettings")).AdMobGooglePlay.RewardedVideoAdUnit = "";
+        string played = Launch.Run(new[] { "tap ConsentAccept", "wait 4" }.Concat(Launch.MenusToLevel1).Append("tap HideBrief").ToArray());
+        Assert.DoesNotContain("Exception", played);
+        Assert.True(Shown("RewardedVideoButton"));
+        Assert.Contains("(UNTIYADSREWARDEDVIDEO)", Launch.Run("tap RewardedVideoButton", "wait 1"));
+        Assert.Equal(50, SaveData.Instance.Coins);
     }
 
     [Fact]

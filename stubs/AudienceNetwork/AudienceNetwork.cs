@@ -1,6 +1,7 @@
 // Stand-in for Meta Audience Network: loads succeed at once and call the load delegate, shows
-// print and end as a viewer would (interstitials and rewarded videos close), banners keep a
-// visible flag, native ads carry placeholder texts. No network.
+// print and end as a viewer would (interstitials close, rewarded videos complete and close; a
+// test may set RewardedVideoAd.CloseNextEarly to have the next one closed before its end), banners
+// keep a visible flag, native ads carry placeholder texts. No network.
 using System;
 using UnityEngine;
 
@@ -92,8 +93,11 @@ namespace AudienceNetwork
     /// <summary>A rewarded video; Show prints it and closes it after a completed view.</summary>
     public class RewardedVideoAd : IDisposable
     {
+        public static bool CloseNextEarly;
+
         public Action RewardedVideoAdDidLoad;
         public Action<string> RewardedVideoAdDidFailWithError;
+        public Action RewardedVideoAdComplete;
         public Action rewardedVideoAdDidClose;
 
         public string PlacementId { get; private set; }
@@ -118,6 +122,9 @@ namespace AudienceNetwork
         {
             Shown = true;
             Debug.Log("Audience Network: rewarded video " + PlacementId + " shown");
+            if (!CloseNextEarly && RewardedVideoAdComplete != null)
+                RewardedVideoAdComplete();
+            CloseNextEarly = false;
             if (rewardedVideoAdDidClose != null)
                 rewardedVideoAdDidClose();
             return true;

@@ -1,6 +1,8 @@
 // Stand-in for Google Mobile Ads (AdMob): loads succeed at once, shows print and end as a viewer
-// would (interstitials close, rewarded videos reward), banners keep a visible flag. No network.
+// would (interstitials close, rewarded videos reward), banners keep a visible flag; a request keeps
+// its extras and the rewarded video its last request, for a test to read. No network.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace GoogleMobileAds.Api
@@ -17,17 +19,22 @@ namespace GoogleMobileAds.Api
     /// <summary>An ad request.</summary>
     public class AdRequest
     {
+        public Dictionary<string, string> Extras { get; } = new Dictionary<string, string>();
+
         /// <summary>Builds an AdRequest.</summary>
         public class Builder
         {
+            private readonly AdRequest request = new AdRequest();
+
             public Builder AddExtra(string key, string value)
             {
+                request.Extras[key] = value;
                 return this;
             }
 
             public AdRequest Build()
             {
-                return new AdRequest();
+                return request;
             }
         }
     }
@@ -142,12 +149,14 @@ namespace GoogleMobileAds.Api
         public event EventHandler<Reward> OnAdRewarded;
 
         public string AdUnitId { get; private set; }
+        public AdRequest Request { get; private set; }
         public bool Shown { get; private set; }
         private bool loaded;
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
             AdUnitId = adUnitId;
+            Request = request;
             loaded = true;
         }
 

@@ -1,6 +1,7 @@
 // Stand-in for the Vungle SDK: init raises onInitializeEvent on the next frame (the caller
 // subscribes after calling init), loadAd makes a placement available at once, playAd prints
-// the ad and raises onAdFinishedEvent with a completed view. No network.
+// the ad and raises onAdFinishedEvent with a completed view; a test may set CloseNextAdEarly to
+// have the next ad closed before its end (not a completed view). No network.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -23,6 +24,7 @@ public class Vungle
     public static event Action<string, AdFinishedEventArgs> onAdFinishedEvent;
 
     public static Consent ConsentStatus { get; private set; }
+    public static bool CloseNextAdEarly;
     private static readonly HashSet<string> available = new HashSet<string>();
 
     /// <summary>Fresh launch: drops handlers, consent, loaded placements.</summary>
@@ -31,6 +33,7 @@ public class Vungle
         onInitializeEvent = null;
         onAdFinishedEvent = null;
         ConsentStatus = Consent.Undefined;
+        CloseNextAdEarly = false;
         available.Clear();
     }
 
@@ -69,8 +72,10 @@ public class Vungle
     {
         available.Remove(placementId);
         Debug.Log("Vungle: ad " + placementId + " shown");
+        bool completed = !CloseNextAdEarly;
+        CloseNextAdEarly = false;
         if (onAdFinishedEvent != null)
-            onAdFinishedEvent(placementId, new AdFinishedEventArgs { IsCompletedView = true });
+            onAdFinishedEvent(placementId, new AdFinishedEventArgs { IsCompletedView = completed });
     }
 }
 

@@ -15,11 +15,15 @@ namespace BrireLio.EasyMonetizer{
 
 		bool isConfigured;
 		bool consentGiven;
+		bool delegatesSet;
 
 		public void InitializeNetwork(AdColonyIDs IDs, bool consent){
 			consentGiven = consent;
 
-			SetupDelegates();
+			if (!delegatesSet) {
+				SetupDelegates();
+				delegatesSet = true;
+			}
 
 			// Test mode ignores the passed IDs, so a later retry through RequestInterstitialAd
 			// reuses whichever set was stored here.
@@ -91,8 +95,9 @@ namespace BrireLio.EasyMonetizer{
 
 
 		void SetupDelegates(){
-			// SetupDelegates runs on every InitializeNetwork call, and a failed configuration
-			// calls InitializeNetwork again, so each retry adds another copy of every handler.
+			// SetupDelegates runs on the first InitializeNetwork call only: a failed
+			// configuration calls InitializeNetwork again, and a retry must not add another copy
+			// of every handler.
 			AdColony.Ads.OnConfigurationCompleted += delegate (List<AdColony.Zone> zones_) {
 				if(zones_ != null && zones_.Count > 0)
 				{

@@ -32,11 +32,12 @@ namespace BrireLio.EasyMonetizer{
 
 			testMode = EMSettings.IsTestModeEnabled();
 
-			// Stored as 1 or 0 and sent as the "npa" request extra on every ad request.
+			// Sent as the "npa" (non-personalized ads) request extra on every ad request: 0 when
+			// the user consented, 1 when not.
 			if (consent)
-				ConsentAvailable = 1;
-			else
 				ConsentAvailable = 0;
+			else
+				ConsentAvailable = 1;
 				
 			if(testMode)
 				AdIDs = new AdMobIDs(string.Empty, "ca-app-pub-3940256099942544/6300978111", "ca-app-pub-3940256099942544/1033173712", "ca-app-pub-3940256099942544/5224354917", "ca-app-pub-3940256099942544/2247696110");
@@ -50,7 +51,7 @@ namespace BrireLio.EasyMonetizer{
 			RequestBannerAd ();
 			RequestInterstitialAd ();
 			// Rewarded video is skipped when its unit ID is empty, leaving rewardVideoAd null, so
-			// its check and show would then dereference null.
+			// its check and show then report no ad.
 			if(AdIDs.RewardedVideoAdUnit != string.Empty)
 				RequestRewardedVideoAd ();
 		}
@@ -78,6 +79,9 @@ namespace BrireLio.EasyMonetizer{
 
 
 		public bool CheckRewardedVideoAdAvailability(){
+			if (rewardVideoAd == null)
+				return false;
+
 			if (!rewardVideoAd.IsLoaded ()) {
 				RequestRewardedVideoAd ();
 				return false;
@@ -121,6 +125,9 @@ namespace BrireLio.EasyMonetizer{
 
 		public bool ShowRewardedVideoAd()
 		{
+			if (rewardVideoAd == null)
+				return false;
+
 			if (rewardVideoAd.IsLoaded()) {
 				rewardVideoAd.Show ();
 				return true;
@@ -150,6 +157,9 @@ namespace BrireLio.EasyMonetizer{
 
 		void RequestInterstitialAd(){
 			EasyMonetizer.ShowMessage ("AdMob: Requesting Interstitial Ad.");
+			// The ad it replaces, loaded or not, is destroyed first.
+			if (interstitialAd != null)
+				interstitialAd.Destroy ();
 			interstitialAd = new InterstitialAd(AdIDs.InterstitalAdUnit);
 
 			AdRequest request;

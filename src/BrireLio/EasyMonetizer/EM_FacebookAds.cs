@@ -84,6 +84,9 @@ namespace BrireLio.EasyMonetizer{
 		void RequestBannerAd(){
 			EasyMonetizer.ShowMessage ("Requesting Facebook Banner.");
 			isBannerLoaded = false;
+			// The banner it replaces, loaded or not, is disposed first.
+			if (bannerAd != null)
+				bannerAd.Dispose ();
 			bannerAd = new AdView (AdIDs.BannerID, bannerSize);
 			bannerAd.Register (this.gameObject);
 			SetupBannerDelegates ();
@@ -167,6 +170,8 @@ namespace BrireLio.EasyMonetizer{
 		void RequestInterstitialAd(){
 			isInterstitialLoaded = false;
 			EasyMonetizer.ShowMessage ("Requesting Facebook Interstitial.");
+			if (interstitialAd != null)
+				interstitialAd.Dispose ();
 			interstitialAd = new InterstitialAd (AdIDs.InterstitalID);
 			interstitialAd.Register (this.gameObject);
 			SetupInterstitialDelegates ();
@@ -218,6 +223,8 @@ namespace BrireLio.EasyMonetizer{
 		void RequestRewardedVideoAd(){
 			isRewardedVideoLoaded = false;
 			EasyMonetizer.ShowMessage ("Requesting Facebook Rewarded Video.");
+			if (rewardedVideoAd != null)
+				rewardedVideoAd.Dispose ();
 			rewardedVideoAd = new RewardedVideoAd (AdIDs.RewardedVideoID);
 			rewardedVideoAd.Register (this.gameObject);
 			SetupRewardedVideoDelegates ();
@@ -235,14 +242,18 @@ namespace BrireLio.EasyMonetizer{
 				EasyMonetizer.ShowMessage ("Facebook Rewarded Video failed to load.");
 			};
 
-			// Reward is reported on close, not on a separate completion event, and only when the
-			// ad object is still present.
-			rewardedVideoAd.rewardedVideoAdDidClose = delegate {
+			// Reward is reported on the completion event only, so a video closed before its end
+			// gives none; the close disposes the ad and requests the next.
+			rewardedVideoAd.RewardedVideoAdComplete = delegate {
 				EasyMonetizer.ShowMessage ("Facebook Rewarded Video Completed.");
+				gameObject.GetComponent<EasyMonetizer>().RewardedVideoCompleteCallBack("FacebookAds");
+			};
+
+			rewardedVideoAd.rewardedVideoAdDidClose = delegate {
+				EasyMonetizer.ShowMessage ("Facebook Rewarded Video Closed.");
 				if(rewardedVideoAd!=null)
 				{
 					rewardedVideoAd.Dispose();
-					gameObject.GetComponent<EasyMonetizer>().RewardedVideoCompleteCallBack("FacebookAds");
 					RequestRewardedVideoAd ();
 				}
 			};
@@ -287,9 +298,8 @@ namespace BrireLio.EasyMonetizer{
 
 		public void RequestNativeAd(){
 			isNativeAdLoaded = false;
-			// Forcing null makes InitNativeAds instantiate a fresh prefab on every request.
-			nativeAdLogic = null;
-
+			// InitNativeAds keeps the panel that exists and instantiates the prefab only when
+			// there is none (the first request, or after the panel was destroyed).
 			InitNativeAds ();
 
 			if (nativeAd != null) {

@@ -150,10 +150,10 @@ namespace BrireLio.EasyMonetizer
                 }
                 else if (placementID == AdIDs.RewardedVideoPlacementID)
                 {
-                    // The reward callback runs on every finish of the rewarded placement.
-                    // IsCompletedView is only logged. An EasyMonetizer component must be on this
-                    // GameObject.
-                    gameObject.GetComponent<EasyMonetizer>().RewardedVideoCompleteCallBack("Vungle");
+                    // The reward callback runs only for a completed view of the rewarded
+                    // placement. An EasyMonetizer component must be on this GameObject.
+                    if (args.IsCompletedView)
+                        gameObject.GetComponent<EasyMonetizer>().RewardedVideoCompleteCallBack("Vungle");
                     RequestRewardedVideoAd();
                 }
             };
