@@ -44,9 +44,12 @@ public class EnterTriggerCheck : MonoBehaviour {
                     // until something re-enables it.
                     if (!Inverse)
                     {
-                        print(TransformToBe.position);
+                        if (TransformToBe)
+                        {
+                            print(TransformToBe.position);
+                        }
                         CarLock.SetActive(true);
-                        if (PlayerTransform)
+                        if (PlayerTransform && TransformToBe)
                         {
                             PlayerTransform.position = TransformToBe.position;
                         }
@@ -54,7 +57,7 @@ public class EnterTriggerCheck : MonoBehaviour {
                     }
                     else
                     {
-                        if (PlayerTransform)
+                        if (PlayerTransform && TransformToBe)
                         {
                             PlayerTransform.position = TransformToBe.position;
                         }

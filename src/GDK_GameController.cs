@@ -188,14 +188,11 @@ public class GDK_GameController : MonoBehaviour
 
 
         // Order matters here. InitializeLevel must set currentLevel and currentPlayer before
-        // SpawnPlayers indexes with them, and both run before the mode switch below.
+        // SpawnPlayers indexes with them, and SpawnPlayers runs after the mode is settled below.
         GameManager.Instance.InitializeGame();
         InitializeScene();
         InitializeLevel();
         InitializePlayers();
-        // SpawnPlayers reads CurrentGameMode before the GamePlay-start override below, so with a
-        // direct start it sees the mode left over from GameManager.
-        SpawnPlayers();
 
         // The inspector ModeType is applied only when play started directly in this scene.
         // Otherwise the mode chosen in earlier scenes stands.
@@ -208,6 +205,7 @@ public class GDK_GameController : MonoBehaviour
                 // No Code required here
                 break;
         }
+        SpawnPlayers();
 
         switch (GameManager.Instance.CurrentGameMode)
         {
@@ -563,8 +561,9 @@ public class GDK_GameController : MonoBehaviour
                 DeactivatePlayer(currentPlayer, DisableCurrentPlayer); // Disable current player
             }
 
-            // SwitchControls enables the controls of currentPlayer, not of PlayerIndex. Switching
-            // to another player therefore needs currentPlayer updated first.
+            // SwitchControls enables the controls of currentPlayer, so it is set to PlayerIndex
+            // first.
+            currentPlayer = PlayerIndex;
             SwitchControls(); // Switch Controls to current player
 
             ActivatePlayer(PlayerIndex); // Activate Player
@@ -852,11 +851,11 @@ public class GDK_GameController : MonoBehaviour
         // fires before the count advances.
         if (CompletedObjectives != TotalObjectives)
         {
-            // This indexes Levels even in survival mode, where currentLevel still refers to a
-            // level entry that ActivateSurvivalMode has already destroyed.
-            if (Levels[currentLevel - 1].Objectives[CompletedObjectives].OnObjectiveComplete != null)
+            // In survival mode the objective completed is the survival level's.
+            LevelData level = IsSurvivalMode() ? SurvivalLevel : Levels[currentLevel - 1];
+            if (level.Objectives[CompletedObjectives].OnObjectiveComplete != null)
             {
-                Levels[currentLevel - 1].Objectives[CompletedObjectives].OnObjectiveComplete.Invoke();
+                level.Objectives[CompletedObjectives].OnObjectiveComplete.Invoke();
             }
 
 
@@ -1021,8 +1020,7 @@ public class GDK_GameController : MonoBehaviour
      */
     float TimePerct;
     /// <summary>
-    /// TimePerct and reward are kept between calls. CalculateRewardAmount depends on reward keeping
-    /// its last value, as noted at the return.
+    /// TimePerct and reward are fields, but CalculateRewardAmount sets both afresh on each call.
     /// </summary>
     int reward;
     int CalculateRewardAmount(int index)
@@ -1032,6 +1030,7 @@ public class GDK_GameController : MonoBehaviour
         // configured as 0:00 divides by zero here, and float division then gives infinity or NaN
         // rather than throwing.
         TimePerct = ((float)LevelTime / ((Levels[currentLevel - 1].Minutes * 60) + Levels[currentLevel - 1].Seconds)) * 100;
+        reward = 0;
         for (int i = 0; i < Levels[currentLevel - 1].LevelRewards[index].RewardConditions.Length; i++)
         {
             // The percent is truncated to int before it is compared, and both ends of MinMaxTime
@@ -1041,8 +1040,7 @@ public class GDK_GameController : MonoBehaviour
                 reward = Levels[currentLevel - 1].LevelRewards[index].RewardConditions[i].RewardAmount;
             }
         }
-        // reward is a field, so if no condition matches, the amount from the previous call is
-        // returned again. It starts at 0 only for the first call in the scene.
+        // If no condition matches, the entry gives nothing.
         return reward;
     }
 
@@ -1072,8 +1070,8 @@ public class GDK_GameController : MonoBehaviour
     void UpdateLevel()
     {
         // The unlock counter advances only when the level just beaten is the highest unlocked one,
-        // so replaying an earlier level does not skip ahead.
-        if (currentLevel == SaveData.Instance.Level) // If current level is unlock level then increment and save progress
+        // so replaying an earlier level does not skip ahead; survival mode beats no level.
+        if (currentLevel == SaveData.Instance.Level && !IsSurvivalMode()) // If current level is unlock level then increment and save progress
         {
             SaveData.Instance.Level++;
         }

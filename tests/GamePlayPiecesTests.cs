@@ -95,6 +95,15 @@ public class GamePlayPiecesTests
     }
 
     [Fact]
+    public void CarLockZoneWithNoTeleportTargetStillLocksTheCarAndSwitchesOff()
+    {
+        Play();
+        Find<EnterTriggerCheck>("CarLockZone").TransformToBe = null;
+        Assert.Contains("  CarLock\n  CarLockZone (inactive)\n", Launch.Run("enter CarLockZone Player", "show Garage"));
+        Assert.Equal(new Vector3(0, 0, 5), Engine.FindAny("Tony").transform.position);
+    }
+
+    [Fact]
     public void ZoneFiresOnceUntilEnabledAgain()
     {
         Play("enter GymZone Player", "enter CarZone Player", "exit CarZone Player", "enter CarZone Player");

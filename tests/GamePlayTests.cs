@@ -1,5 +1,7 @@
 using System.Linq;
+using System.Reflection;
 using BrireLio.EasyMonetizer;
+using BrireLio.GameDevKit.GameController;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -14,6 +16,7 @@ public class GamePlayTests
     static GameObject Find(string name) => Engine.FindAny(name);
     static bool Shown(string name) => Find(name).activeInHierarchy;
     static string TextOf(string name) => Find(name).GetComponent<Text>().text;
+    static GDK_GameController Controller => Find("GameController").GetComponent<GDK_GameController>();
 
     [Fact]
     public void LevelPlayBriefsThenWinsWithRewardsUnlockAndAnAd()
@@ -40,9 +43,14 @@ public class GamePlayTests
         Launch.Run("tap ConsentAccept", "tap PlaySurvival", "wait 3");
         Assert.Equal("Rico: They know where you are. Stay alive until the clock runs out.", TextOf("BriefingText"));
         Assert.True(Shown("Survival") && Find("Level1") == null && !Shown("Objectives"));
+        bool levelObjectiveEvent = false;
+        Controller.Levels[0].Objectives[0].OnObjectiveComplete.AddListener(() => levelObjectiveEvent = true);
         Launch.Run("tap HideBrief", "wait 61");
         Assert.True(Shown("GameComplete") && !Shown("LevelFailed") && !Shown("LevelComplete"));
         Assert.Equal("00:00", TextOf("TimerText"));
+        // The survival level's objective is the one completed, and survival unlocks no level.
+        Assert.False(levelObjectiveEvent);
+        Assert.Equal(1, SaveData.Instance.Level);
     }
 
     [Fact]
@@ -175,6 +183,29 @@ public class GamePlayTests
         Launch.Run("wait " + waited);
         Assert.Contains("Reward # 0-> " + coins + " Coins", Launch.Run(Level1));
         Assert.Equal(coins, SaveData.Instance.Coins);
+    }
+
+    [Fact]
+    public void ARewardEntryWithNoMatchingConditionGivesNothing()
+    {
+        Launch.ToLevel1();
+        // A second coin reward, given only with a third of the time or less left, and its text.
+        Controller.Levels[0].LevelRewards = Controller.Levels[0].LevelRewards.Append(new LevelReward { RewardType = CurrencyTypes.Coins,
+            RewardConditions = new[] { new RewardCondition { MinMaxTime = new Vector2(0, 33), RewardAmount = 100 } } }).ToArray();
+        var ui = (GamePlayUI)typeof(GDK_GameController).GetField("Interface", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Controller);
+        ui.RewardsText = ui.RewardsText.Append(new GameObject("BonusReward").AddComponent<Text>()).ToArray();
+        Assert.Contains("Reward # 1-> 0 Coins", Launch.Run(Level1));
+        Assert.Equal(300, SaveData.Instance.Coins);
+    }
+
+    [Fact]
+    public void SwitchingPlayersGivesTheNewOneTheControls()
+    {
+        Launch.ToLevel1();
+        GameManager.Instance.SwitchPlayer(2, true);
+        Assert.True(!Shown("Tony") && Shown("Vince"));
+        Assert.Equal(0f, Find("TonyControls").GetComponent<CanvasGroup>().alpha);
+        Assert.Equal(1f, Find("VinceControls").GetComponent<CanvasGroup>().alpha);
     }
 
     [Fact]

@@ -93,7 +93,7 @@ public static partial class GameScenes
         GameObject tutorialHolder = Obj("Tutorial", level1, false);
         LevelData first = Level(level1, 2, 0, "Rico: Welcome to the city. Meet me at the gym, learn the moves, then bring the car to the docks.",
             ("Meet Rico at the gym", Zone("GymZone", level1)), ("Learn the moves", null), ("Reach the docks", Zone("DocksZone", level1)));
-        // As a scene's event call, it is skipped once its target is gone (survival mode runs level 1's events).
+        // As a scene's event call, it is skipped once its target is gone.
         first.Objectives[0].OnObjectiveComplete.AddListener(() => { if (tutorialHolder) tutorialHolder.SetActive(true); });
 
         // Level 2: the warehouse job, with a crowbar placed at its spawn.
