@@ -512,6 +512,7 @@ public class GDKSettings : ScriptableObject
     /// </summary>
     void OnEnable()
     {
+        CheckEMDirectory();
     }
     #endregion
 
@@ -528,8 +529,12 @@ public class GDKSettings : ScriptableObject
     /// <returns>The rate us URL.</returns>
     public static string GetRateUsURL()
     {
-        // Amazon devices are recognised only by "Amazon" or "amazon" in the device model; every
-        // other device, iOS included, gets the Google Play link.
+        // iOS gets the Apple link. Amazon devices are recognised only by "Amazon" or "amazon" in the
+        // device model; every other device gets the Google Play link.
+        if (Application.platform == RuntimePlatform.IPhonePlayer)
+        {
+            return Instance.AppleStore_RateUs;
+        }
         if (SystemInfo.deviceModel.Contains("Amazon") || SystemInfo.deviceModel.Contains("amazon"))
         {
             return Instance.Amazon_RateUs;
@@ -559,7 +564,11 @@ public class GDKSettings : ScriptableObject
     /// <returns>The more fun URL.</returns>
     public static string GetMoreFunURL()
     {
-        // Same device-model test as GetRateUsURL; the Apple link is never returned here.
+        // Same platform and device-model tests as GetRateUsURL.
+        if (Application.platform == RuntimePlatform.IPhonePlayer)
+        {
+            return Instance.AppleStore;
+        }
         if (SystemInfo.deviceModel.Contains("Amazon") || SystemInfo.deviceModel.Contains("amazon"))
         {
             return Instance.AmazonStore;

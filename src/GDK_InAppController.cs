@@ -128,7 +128,7 @@ public class GDK_InAppController : MonoBehaviour {
 		GDK_SaveLoad.SaveProgress ();
 
 		if (FindObjectOfType<GDK_PlayerSelection> ()) {
-			FindObjectOfType<GDK_PlayerSelection> ().PlayerPurchased ();
+			FindObjectOfType<GDK_PlayerSelection> ().PlayerPurchased (PlayerID);
 		}
 	}
 

@@ -100,8 +100,11 @@ public class GDK_LevelSelection : MonoBehaviour
 		// Setting the saved level to the playable count marks every playable level reached.
 		SaveData.Instance.Level = GDKSettings.GetPlayableLevels ();
 		GDK_SaveLoad.SaveProgress ();
-		// Listeners are re-added per rebuild, so the list is cleared first to avoid duplicate
-		// buttons in it.
+		// Listeners are re-added per rebuild, so the old ones are removed and the list is cleared
+		// first to avoid duplicate listeners and buttons.
+		for (int i = 0; i < LevelButtons.Count; i++) {
+			LevelButtons [i].onClick.RemoveAllListeners ();
+		}
 		LevelButtons.Clear ();
 		LevelButtons.TrimExcess ();
 		InitializeLevels ();

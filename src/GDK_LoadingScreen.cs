@@ -68,10 +68,10 @@ public class GDK_LoadingScreen : MonoBehaviour {
 	{
 		if (Async != null && !Async.isDone) {
 			// Bar follows real progress up to 0.8, then eases to 1 at five times the rate
-			// regardless of progress.
+			// regardless of progress; a full bar waits here until the load reaches 0.9.
 			if (LoadingBar.fillAmount < 0.8f) {
 				LoadingBar.fillAmount = Mathf.Lerp (LoadingBar.fillAmount, Async.progress, Time.deltaTime);
-			} else if (LoadingBar.fillAmount >= 0.8f && LoadingBar.fillAmount != 1) {
+			} else if (LoadingBar.fillAmount >= 0.8f && (LoadingBar.fillAmount != 1 || !LevelLoadComplete)) {
 				LoadingBar.fillAmount = Mathf.Lerp (LoadingBar.fillAmount, 1f, Time.deltaTime * 5f);
 				// With activation held, Unity stops progress at 0.9, so 0.9 means loaded; the flag
 				// starts activation once.

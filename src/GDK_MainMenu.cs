@@ -86,9 +86,9 @@ public class GDK_MainMenu : MonoBehaviour
     {
         if (Application.platform.Equals(RuntimePlatform.Android))
         {
-           // GetKey is true on every frame the key is held, so OpenExitScreen runs once per frame
-           // and must stay safe to repeat.
-           if(CF2Input.GetKey(KeyCode.Escape))
+           // GetKeyDown is true only on the frame the key goes down, so a held key opens the exit
+           // screen once.
+           if(CF2Input.GetKeyDown(KeyCode.Escape))
             {
                 OpenExitScreen();                
             }

@@ -298,7 +298,7 @@ public class GDK_PlayerSelection : MonoBehaviour
         if (currentPlayer==0)
         {
             SelectionUI.PreviousPlayer.interactable = false;
-            SelectionUI.NextPlayer.interactable = true;
+            SelectionUI.NextPlayer.interactable = Players.Length > 1;
         }
         else
         {
@@ -344,7 +344,7 @@ public class GDK_PlayerSelection : MonoBehaviour
 
             case ItemPurchaseTypes.CurrencyItem:
                 // This only starts the store purchase. The unlock is set in PlayerPurchased, for
-                // whichever player is current at that moment.
+                // the player the store reports bought.
                 GDK_InAppController.Instance.BuyInAppProduct(Players[currentPlayer].CurrencyItemIndex);
                 break;
         }
@@ -358,11 +358,11 @@ public class GDK_PlayerSelection : MonoBehaviour
     }  
 
     /// <summary>
-    /// Marks the player at the current index as unlocked, saves, and refreshes the UI.
+    /// Marks the bought player as unlocked, saves, and refreshes the UI.
     /// </summary>
-    public void PlayerPurchased()
+    public void PlayerPurchased(int PlayerID)
     {
-        SaveData.Instance.isPlayerUnlocked[currentPlayer] = true;
+        SaveData.Instance.isPlayerUnlocked[PlayerID] = true;
         GDK_SaveLoad.SaveProgress();
 
         GetPlayerInfo();

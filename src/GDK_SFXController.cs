@@ -171,9 +171,10 @@ public class GDK_SFXController : MonoBehaviour {
 	/// <param name="audio"></param>
 	IEnumerator FadeSwitchAudio(float timer, FadeType fadeType, AudioClip audio)
 	{
-		// Fade-out goes from 1 toward GamePlayVolume and fade-in from 0 toward it, so both legs
-		// end at GamePlayVolume, not at zero.
-		float start = fadeType == FadeType.In ? 0f : 1f;
+		// Fade-out goes from the current volume to silence and fade-in from 0 to the new clip's
+		// volume.
+		float start = fadeType == FadeType.In ? 0f : BGAudioSource.volume;
+		float end = fadeType == FadeType.Out ? 0f : (audio == MenusMusic ? MenusMusicVolume : GamePlayVolume);
 
 		float i = 0.0f;
         // With SoundFadeDuration 0.5, step is 2, so each leg lasts about half a second of unscaled
@@ -183,7 +184,7 @@ public class GDK_SFXController : MonoBehaviour {
         while (i <= 1.0f) {
             // Unscaled time keeps the fade running while the game is paused with timeScale 0.
             i += step * Time.unscaledDeltaTime;
-            BGAudioSource.volume = Mathf.Lerp(start, GamePlayVolume, i);
+            BGAudioSource.volume = Mathf.Lerp(start, end, i);
             yield return new WaitForSecondsRealtime(step * Time.unscaledDeltaTime);
         }
 

@@ -1,5 +1,7 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using VoxelBusters.NativePlugins;
 using Xunit;
@@ -110,6 +112,20 @@ public class MenuTests
     }
 
     [Fact]
+    public void PlayerSelectionWithOnePlayerOffersNoNext()
+    {
+        Launch.ToMainMenu();
+        Launch.Run("tap PlayLevels", "wait 2", "tap Next", "wait 2", "tap NextPlayer");
+        // A picker with one player: only the first is left, and going back shows it.
+        GDK_PlayerSelection selection = Find("PlayerSelection").GetComponent<GDK_PlayerSelection>();
+        FieldInfo players = typeof(GDK_PlayerSelection).GetField("Players", BindingFlags.NonPublic | BindingFlags.Instance);
+        players.SetValue(selection, ((GDK_PlayerSelection.PlayerAttributes[])players.GetValue(selection)).Take(1).ToArray());
+        Launch.Run("tap PreviousPlayer");
+        Assert.Equal("Tony", Find("PlayerName").GetComponent<Text>().text);
+        Assert.False(Find("NextPlayer").GetComponent<Button>().interactable);
+    }
+
+    [Fact]
     public void LoadingScreenFillsItsBarLoadsInTheBackgroundAndActivates()
     {
         Launch.ToMainMenu();
@@ -119,6 +135,18 @@ public class MenuTests
         Assert.DoesNotContain("Scene loaded: GamePlay", loading);
         Assert.InRange(Find("LoadingBar").GetComponent<Image>().fillAmount, 0.1f, 0.99f);
         Assert.Contains("Scene loaded: GamePlay", Launch.Run("wait 6"));
+    }
+
+    [Fact]
+    public void LoadingScreenActivatesASlowLoadWhoseBarFilledFirst()
+    {
+        Launch.ToMainMenu();
+        SceneManager.LoadStep = 0.01f;
+        Launch.Run("tap PlayLevels", "wait 2", "tap Next", "wait 2", "tap Play");
+        // Slow frames of a quarter second: the bar is full before the load reaches 0.9.
+        for (int i = 0; i < 200; i++)
+            Engine.Step(0.25f);
+        Assert.Equal("GamePlay", SceneManager.GetActiveScene().name);
     }
 
     [Fact]

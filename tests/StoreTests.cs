@@ -84,6 +84,18 @@ public class StoreTests
         Assert.Equal(new[] { true, false, true }, SaveData.Instance.isPlayerUnlocked);
     }
 
+    [Fact]
+    public void InAppPlayerPaidWhileAnotherIsShownUnlocksOnlyTheBoughtOne()
+    {
+        Launch.ToMainMenu();
+        Launch.Run("tap PlayLevels", "wait 2", "tap Next", "wait 2", "tap NextPlayer", "tap NextPlayer", "tap PreviousPlayer");
+        // The store's answer to Max's purchase comes while Vince is shown.
+        Paid(3);
+        NPBinding.Billing.BuyProduct(NPSettings.Billing.Products[3]);
+        Assert.Equal(new[] { true, false, true }, SaveData.Instance.isPlayerUnlocked);
+        Assert.False(Find("Play").GetComponent<Button>().interactable);
+    }
+
     [Theory]
     [InlineData(0, true, true, true)]
     [InlineData(1, false, false, false)]

@@ -12,6 +12,11 @@ namespace ControlFreak2
             return Engine.IsPressed(key.ToString());
         }
 
+        public static bool GetKeyDown(KeyCode key)
+        {
+            return Engine.IsPressed(key.ToString());
+        }
+
         public static bool GetButtonDown(string buttonName)
         {
             return Engine.IsPressed(buttonName);

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's Application, RuntimePlatform and SystemInfo: the project's settings are
-// read from ProjectSettings/ProjectSettings.json beside the build output; the game runs as on Android.
+// read from ProjectSettings/ProjectSettings.json beside the build output; the game runs as on Android
+// (IPhonePlayer is named only for the game's iOS store links).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,7 +11,8 @@ namespace UnityEngine
     /// <summary>The platforms the game names.</summary>
     public enum RuntimePlatform
     {
-        Android
+        Android,
+        IPhonePlayer
     }
 
     /// <summary>The running application: its settings, data folder, links and quitting.</summary>

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's player loop, as the host drives it: a fresh launch (Reset), the scenes in build
-// order, frames at 30 a second (Run, Step), pressed keys and buttons, trigger contacts and the quit request.
+// order, frames at 30 a second (Run, Step; a test may step one longer frame), pressed keys and buttons, trigger
+// contacts and the quit request.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -72,10 +73,10 @@ namespace UnityEngine
                 Step();
         }
 
-        /// <summary>One frame: scene load, Starts, Updates, coroutines, Invokes, OnGUIs, destroys.</summary>
-        public static void Step()
+        /// <summary>One frame (of that many seconds): scene load, Starts, Updates, coroutines, Invokes, OnGUIs, destroys.</summary>
+        public static void Step(float frame = 1f / FramesPerSecond)
         {
-            Time.Advance(1f / FramesPerSecond);
+            Time.Advance(frame);
             (pressed, queued) = (queued, pressed);
             queued.Clear();
             SceneManager.Tick();

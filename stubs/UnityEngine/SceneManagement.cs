@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's SceneManager and Scene: the scenes the host registered in build order, loaded
-// one at a time at the start of the next frame, or in the background through an AsyncOperation.
+// one at a time at the start of the next frame, or in the background through an AsyncOperation (a test may slow
+// that down with LoadStep).
 using System;
 using System.Collections.Generic;
 
@@ -18,6 +19,9 @@ namespace UnityEngine.SceneManagement
         internal static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
         static readonly List<AsyncOperation> loading = new List<AsyncOperation>();
         static int active = -1, pending = -1;
+
+        /// <summary>How far a background load's progress climbs each frame.</summary>
+        public static float LoadStep = 0.3f;
 
         public static Scene GetActiveScene() =>
             new Scene { name = active < 0 ? "" : scenes[active].name, buildIndex = active };
@@ -72,7 +76,7 @@ namespace UnityEngine.SceneManagement
             foreach (AsyncOperation op in loading.ToArray())
             {
                 if (op.progress < 0.9f)
-                    op.progress = Math.Min(0.9f, op.progress + 0.3f);
+                    op.progress = Math.Min(0.9f, op.progress + LoadStep);
                 else if (op.allowSceneActivation)
                 {
                     loading.Remove(op);
@@ -115,6 +119,7 @@ namespace UnityEngine.SceneManagement
             scenes.Clear();
             loading.Clear();
             active = pending = -1;
+            LoadStep = 0.3f;
         }
     }
 }
