@@ -58,6 +58,7 @@ public class GDK_Initializer : MonoBehaviour {
 				StartCoroutine (FetchSceneAdStatus (0f));
 			}
 		}
+		www.Dispose ();
 	}
 
 
@@ -100,6 +101,7 @@ public class GDK_Initializer : MonoBehaviour {
 				}
 			}
 		}
+		www.Dispose ();
 	}
 
 	[System.Serializable]
@@ -148,6 +150,7 @@ public class GDK_Initializer : MonoBehaviour {
 				}
 			}
 		}
+		www.Dispose ();
 	}
 
 	[System.Serializable]

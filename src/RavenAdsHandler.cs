@@ -193,10 +193,12 @@ public class RavenAdsHandler : MonoBehaviour
             if (!string.IsNullOrEmpty(www.error))
             {
                 EasyMonetizer.ShowMessage("RavenAds Data Failed to Fecth. Check DB or internet connection ! ERROR: " + www.error);
+                www.Dispose();
             }
             else if (www.text.Contains("No Ad Data") || www.text.Contains("Invalid Signature"))
             {
                 EasyMonetizer.ShowMessage("RavenAds Data Fetch Failed: " + www.text);
+                www.Dispose();
             }
             else if (www.text.Length > 30)
             {
@@ -248,6 +250,7 @@ public class RavenAdsHandler : MonoBehaviour
             else
             {
                 EasyMonetizer.ShowMessage("Data fetched failed. No app found with the current BUNDLE ID is synced on the requested PLATFORM: " + www.text);
+                www.Dispose();
             }
         }
         else
@@ -258,7 +261,7 @@ public class RavenAdsHandler : MonoBehaviour
     IEnumerator FetchIconImage()
     {
         currentIconAd = Random.Range(0, iconImageLink.Count);
-        if (localAdName.Count == 0)
+        if (localAdName.Count == 0 || iconImageLink.Count == 0)
         {
             hasIconAdLocal = false;
         }
@@ -290,12 +293,14 @@ public class RavenAdsHandler : MonoBehaviour
             if (!string.IsNullOrEmpty(www.error))
             {
                 EasyMonetizer.ShowMessage("Failed To Fetch Icon Ad Image" + www.error);
+                www.Dispose();
                 iconRoutineRunning = false;
             }
             else
             {
                 EasyMonetizer.ShowMessage("Loaded Icon Ad From Server.");
-                byte[] pngData = www.texture.EncodeToPNG();
+                Texture2D tex = www.texture;
+                byte[] pngData = tex.EncodeToPNG();
                 string path = GetAdPath(iconImageLink[currentIconAd]);
                 File.WriteAllBytes(path, pngData);
 
@@ -306,7 +311,7 @@ public class RavenAdsHandler : MonoBehaviour
 
                 IsIconReady = true;
                 iconRoutineRunning = false;
-                Destroy(www.texture);
+                Destroy(tex);
                 www.Dispose();
                 www = null;
                 imageUrl = null;
@@ -347,11 +352,13 @@ public class RavenAdsHandler : MonoBehaviour
                 if (!string.IsNullOrEmpty(www.error))
                 {
                     EasyMonetizer.ShowMessage("Failed To Fetch Native Ad Image :" + www.error);
+                    www.Dispose();
                 }
                 else
                 {
                     EasyMonetizer.ShowMessage("Loaded " + i + " Native Ad From Server.");
-                    byte[] pngData = www.texture.EncodeToPNG();
+                    Texture2D tex = www.texture;
+                    byte[] pngData = tex.EncodeToPNG();
                     File.WriteAllBytes(path2, pngData);
 
                     if (!ExistsInLocalAd(interstitialImageLink[i]))
@@ -359,7 +366,7 @@ public class RavenAdsHandler : MonoBehaviour
                         localAdName.Add(interstitialImageLink[i]);
                     }
 
-                    Destroy(www.texture);
+                    Destroy(tex);
                     www.Dispose();
                     www = null;
                     imageUrl = null;
@@ -420,7 +427,7 @@ public class RavenAdsHandler : MonoBehaviour
     {
         currentInterstitialAd = Random.Range(0, interstitialImageLink.Count);
         hasInterstitialAdLocal = true;
-        if (localAdName.Count == 0)
+        if (localAdName.Count == 0 || interstitialImageLink.Count == 0)
         {
             hasInterstitialAdLocal = false;
         }
@@ -467,12 +474,14 @@ public class RavenAdsHandler : MonoBehaviour
             if (!string.IsNullOrEmpty(www.error))
             {
                 EasyMonetizer.ShowMessage("Failed To Fetch Interstitial Ad Image :" + www.error);
+                www.Dispose();
                 interstitialRoutineRunning = false;
             }
             else
             {
                 EasyMonetizer.ShowMessage("Loaded Interstitial Ad From Server.");
-                byte[] pngData = www.texture.EncodeToPNG();
+                Texture2D tex = www.texture;
+                byte[] pngData = tex.EncodeToPNG();
                 string path = GetAdPath(interstitialImageLink[currentInterstitialAd]);
                 File.WriteAllBytes(path, pngData);
 
@@ -485,7 +494,7 @@ public class RavenAdsHandler : MonoBehaviour
 
                 var image = adImage.transform.GetChild(0).GetChild(0).GetComponent<Image>();
 
-                image.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0.5f, 0.5f));
+                image.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
 
                 IsInterstitialReady = true;
                 interstitialRoutineRunning = false;
