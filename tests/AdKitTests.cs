@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 22 to 25 and 28: consent, scene ads, ad sequences, analytics, the ad demo; then the rules they rest on.</summary>
+/// <summary>Consent, scene ads, ad sequences, analytics, the ad demo; then the rules they rest on.</summary>
 public class AdKitTests
 {
     static GameObject Find(string name) => Engine.FindAny(name);

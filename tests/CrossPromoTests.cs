@@ -12,7 +12,7 @@ using UnityEngine;
 using Xunit;
 using Interstitial = BrireLio.EasyMonetizer.InterstitialAdSequence.AdvertType;
 
-/// <summary>Jobs 26 and 27: remote ad configuration and cross-promotion, with the ad server stand-in.</summary>
+/// <summary>Remote ad configuration and cross-promotion, with the ad server stand-in.</summary>
 public class CrossPromoTests
 {
     static string RunThrough(IWebProxy proxy, params string[] commands)

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 8 to 14: level play, survival, pause and settings, rewarded video, sound settings, sound, tutorial.</summary>
+/// <summary>Level play, survival, pause and settings, rewarded video, sound settings, sound, tutorial.</summary>
 public class GamePlayTests
 {
     static readonly string[] TutorialSteps = { "enter GymZone Player", "wait 2", "tap Tutorial1", "wait 2", "tap Tutorial2", "wait 1" };

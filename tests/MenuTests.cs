@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using VoxelBusters.NativePlugins;
 using Xunit;
 
-/// <summary>Jobs 1 to 5 and 7: splash, main menu, level and player selection, loading screen, progress.</summary>
+/// <summary>Splash, main menu, level and player selection, loading screen, progress.</summary>
 public class MenuTests
 {
     static GameObject Find(string name) => Engine.FindAny(name);

@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 6: the screen fader.</summary>
+/// <summary>The screen fader.</summary>
 public class ScreenFaderTests
 {
     [Fact]

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using VoxelBusters.NativePlugins;
 using Xunit;
 
-/// <summary>Jobs 29 to 31 and the phone parts of 2 and 4: billing, the store, notifications, share and rate.</summary>
+/// <summary>Billing, the store, notifications, share and rate.</summary>
 public class StoreTests
 {
     static GameObject Find(string name) => Engine.FindAny(name);
