@@ -957,106 +957,82 @@ namespace BrireLio.EasyMonetizer
         /// </summary>
         void SetupAdNetworkIDs()
         {
-            AdMobIDs a = new AdMobIDs(Instance.GooglePlayStoreIds.admobAppId,
+            this.AdMobGooglePlay = new AdMobIDs(Instance.GooglePlayStoreIds.admobAppId,
                        Instance.GooglePlayStoreIds.admobBanner,
                        Instance.GooglePlayStoreIds.admobInterstitial,
                        Instance.GooglePlayStoreIds.admobRewardedVideo,
                        Instance.GooglePlayStoreIds.admobNativeExpress);
-            this.AdMobGooglePlay = a;
-            AdMobIDs b = new AdMobIDs(Instance.AmazonStoreIds.admobAppId,
+            this.AdMobAmazonStore = new AdMobIDs(Instance.AmazonStoreIds.admobAppId,
                       Instance.AmazonStoreIds.admobBanner,
                       Instance.AmazonStoreIds.admobInterstitial,
                       Instance.AmazonStoreIds.admobRewardedVideo,
                       Instance.AmazonStoreIds.admobNativeExpress);
-            this.AdMobAmazonStore = b;
-            AdMobIDs c = new AdMobIDs(Instance.AppleStoreIds.admobAppId,
+            this.AdMobAppleStore = new AdMobIDs(Instance.AppleStoreIds.admobAppId,
                       Instance.AppleStoreIds.admobBanner,
                       Instance.AppleStoreIds.admobInterstitial,
                       Instance.AppleStoreIds.admobRewardedVideo,
                       Instance.AppleStoreIds.admobNativeExpress);
-            this.AdMobAppleStore = c;
 
-            AdColonyIDs ac = new AdColonyIDs(Instance.GooglePlayStoreIds.adColonyAppId,
+            this.AdColonyGooglePlay = new AdColonyIDs(Instance.GooglePlayStoreIds.adColonyAppId,
                 Instance.GooglePlayStoreIds.adColonyInterstitalZoneIDZoneId);
-            this.AdColonyGooglePlay = ac;
 
-            AdColonyIDs ac1 = new AdColonyIDs(Instance.AmazonStoreIds.adColonyAppId,
+            this.AdColonyAmazonStore = new AdColonyIDs(Instance.AmazonStoreIds.adColonyAppId,
                 Instance.AmazonStoreIds.adColonyInterstitalZoneIDZoneId);
-            this.AdColonyAmazonStore = ac1;
 
-            AdColonyIDs ac2 = new AdColonyIDs(Instance.AppleStoreIds.adColonyAppId,
+            this.AdColonyAppleStore = new AdColonyIDs(Instance.AppleStoreIds.adColonyAppId,
                 Instance.AppleStoreIds.adColonyInterstitalZoneIDZoneId);
-            this.AdColonyAppleStore = ac2;
 
-            AppLovinIDs ap = new AppLovinIDs(Instance.GooglePlayStoreIds.applovinSDKKey);
-            this.AppLovinGooglePlay = ap;
+            this.AppLovinGooglePlay = new AppLovinIDs(Instance.GooglePlayStoreIds.applovinSDKKey);
 
-            AppLovinIDs ap1 = new AppLovinIDs(Instance.AmazonStoreIds.applovinSDKKey);
-            this.AppLovinAmazonStore = ap1;
+            this.AppLovinAmazonStore = new AppLovinIDs(Instance.AmazonStoreIds.applovinSDKKey);
 
-            AppLovinIDs ap2 = new AppLovinIDs(Instance.AppleStoreIds.applovinSDKKey);
-            this.AppLovinAppleStore = ap2;
+            this.AppLovinAppleStore = new AppLovinIDs(Instance.AppleStoreIds.applovinSDKKey);
 
 
-            FacebookIDs fb = new FacebookIDs(Instance.GooglePlayStoreIds.facebookBanner,
+            this.FacebookAdsGooglePlay = new FacebookIDs(Instance.GooglePlayStoreIds.facebookBanner,
                 Instance.GooglePlayStoreIds.facebookInterstitial,
                 Instance.GooglePlayStoreIds.facebookRewardedVideo,
                 Instance.GooglePlayStoreIds.facebookNativeAd);
-            this.FacebookAdsGooglePlay = fb;
 
-            FacebookIDs fb1 = new FacebookIDs(Instance.AmazonStoreIds.facebookBanner,
+            this.FacebookAdsAmazonStore = new FacebookIDs(Instance.AmazonStoreIds.facebookBanner,
                 Instance.AmazonStoreIds.facebookInterstitial,
                 Instance.AmazonStoreIds.facebookRewardedVideo,
                 Instance.AmazonStoreIds.facebookNativeAd);
-            this.FacebookAdsAmazonStore = fb1;
 
-            FacebookIDs fb2 = new FacebookIDs(Instance.AppleStoreIds.facebookBanner,
+            this.FacebookAdsAppleStore = new FacebookIDs(Instance.AppleStoreIds.facebookBanner,
                 Instance.AppleStoreIds.facebookInterstitial,
                 Instance.AppleStoreIds.facebookRewardedVideo,
                 Instance.AppleStoreIds.facebookNativeAd);
-            this.FacebookAdsAppleStore = fb2;
 
-            HeyzapIDs hz = new HeyzapIDs(Instance.GooglePlayStoreIds.heyzappublisherID);
-            this.HeyzapGooglePlay = hz;
+            this.HeyzapGooglePlay = new HeyzapIDs(Instance.GooglePlayStoreIds.heyzappublisherID);
 
-            HeyzapIDs hz1 = new HeyzapIDs(Instance.AmazonStoreIds.heyzappublisherID);
-            this.HeyzapAmazonStore = hz1;
+            this.HeyzapAmazonStore = new HeyzapIDs(Instance.AmazonStoreIds.heyzappublisherID);
 
-            HeyzapIDs hz2 = new HeyzapIDs(Instance.AppleStoreIds.heyzappublisherID);
-            this.HeyzapAppleStore = hz2;
+            this.HeyzapAppleStore = new HeyzapIDs(Instance.AppleStoreIds.heyzappublisherID);
 
-            LeadboltIDs lb = new LeadboltIDs(Instance.GooglePlayStoreIds.leadboltAPIKey);
-            this.LeadboltGooglePlay = lb;
+            this.LeadboltGooglePlay = new LeadboltIDs(Instance.GooglePlayStoreIds.leadboltAPIKey);
 
-            LeadboltIDs lb1 = new LeadboltIDs(Instance.AmazonStoreIds.leadboltAPIKey);
-            this.LeadboltAmazonStore = lb1;
+            this.LeadboltAmazonStore = new LeadboltIDs(Instance.AmazonStoreIds.leadboltAPIKey);
 
-            LeadboltIDs lb2 = new LeadboltIDs(Instance.AppleStoreIds.leadboltAPIKey);
-            this.LeadboltAppleStore = lb2;
+            this.LeadboltAppleStore = new LeadboltIDs(Instance.AppleStoreIds.leadboltAPIKey);
 
-            UnityAdsIDs u = new UnityAdsIDs(Instance.GooglePlayStoreIds.unityAdsAppId);
-            this.UnityAdsGooglePlay = u;
+            this.UnityAdsGooglePlay = new UnityAdsIDs(Instance.GooglePlayStoreIds.unityAdsAppId);
 
-            UnityAdsIDs u1 = new UnityAdsIDs(Instance.AmazonStoreIds.unityAdsAppId);
-            this.UnityAdsAmazonStore = u1;
+            this.UnityAdsAmazonStore = new UnityAdsIDs(Instance.AmazonStoreIds.unityAdsAppId);
 
-            UnityAdsIDs u2 = new UnityAdsIDs(Instance.AppleStoreIds.unityAdsAppId);
-            this.UnityAdsAppleStore = u2;
+            this.UnityAdsAppleStore = new UnityAdsIDs(Instance.AppleStoreIds.unityAdsAppId);
 
-            VungleIDs vun = new VungleIDs(Instance.GooglePlayStoreIds.vungleAppId,
+            this.VungleGooglePlay = new VungleIDs(Instance.GooglePlayStoreIds.vungleAppId,
                 Instance.GooglePlayStoreIds.vungleInterstitialPlacementID,
                 Instance.GooglePlayStoreIds.vungleRewardedVideoPlacementID);
-            this.VungleGooglePlay = vun;
 
-            VungleIDs vun1 = new VungleIDs(Instance.AmazonStoreIds.vungleAppId,
+            this.VungleAmazonStore = new VungleIDs(Instance.AmazonStoreIds.vungleAppId,
                 Instance.AmazonStoreIds.vungleInterstitialPlacementID,
                 Instance.AmazonStoreIds.vungleRewardedVideoPlacementID);
-            this.VungleAmazonStore = vun1;
 
-            VungleIDs vun2 = new VungleIDs(Instance.AppleStoreIds.vungleAppId,
+            this.VungleAppleStore = new VungleIDs(Instance.AppleStoreIds.vungleAppId,
                 Instance.AppleStoreIds.vungleInterstitialPlacementID,
                 Instance.AppleStoreIds.vungleRewardedVideoPlacementID);
-            this.VungleAppleStore = vun2;
         }
         #endregion
         /// <summary>
