@@ -52,8 +52,6 @@ namespace GoogleMobileAds.Api
     /// <summary>The reward a rewarded video grants.</summary>
     public class Reward : EventArgs
     {
-        public string Type { get; set; }
-        public double Amount { get; set; }
     }
 
     /// <summary>A banner; Show/Hide/Destroy keep the Visible flag.</summary>
@@ -171,7 +169,7 @@ namespace GoogleMobileAds.Api
             Shown = true;
             Debug.Log("AdMob: rewarded video " + AdUnitId + " shown");
             if (OnAdRewarded != null)
-                OnAdRewarded(this, new Reward { Type = "Reward", Amount = 1 });
+                OnAdRewarded(this, new Reward());
         }
     }
 }

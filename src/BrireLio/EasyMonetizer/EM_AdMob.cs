@@ -142,10 +142,7 @@ namespace BrireLio.EasyMonetizer{
 			EasyMonetizer.ShowMessage ("AdMob: Requesting Banner Ad.");
 			bannerAd =  new BannerView (AdIDs.BannerAdUnit, BannerSize, BannerPosition);
 
-			AdRequest request;
-
-
-			request = new AdRequest.Builder ()
+			AdRequest request = new AdRequest.Builder ()
 				.AddExtra ("npa", ConsentAvailable.ToString ())
 				.Build ();
 
@@ -162,10 +159,7 @@ namespace BrireLio.EasyMonetizer{
 				interstitialAd.Destroy ();
 			interstitialAd = new InterstitialAd(AdIDs.InterstitalAdUnit);
 
-			AdRequest request;
-
-
-			request = new AdRequest.Builder ()
+			AdRequest request = new AdRequest.Builder ()
 				.AddExtra ("npa", ConsentAvailable.ToString ())
 				.Build ();
 			
@@ -182,10 +176,7 @@ namespace BrireLio.EasyMonetizer{
 			// to keep exactly one subscription.
 			rewardVideoAd = RewardBasedVideoAd.Instance;
 
-			AdRequest request;
-
-
-			request = new AdRequest.Builder ()
+			AdRequest request = new AdRequest.Builder ()
 				.AddExtra ("npa", ConsentAvailable.ToString ())
 				.Build ();
 
@@ -229,8 +220,6 @@ namespace BrireLio.EasyMonetizer{
 
 		public void HandleRewardBasedVideoRewarded (object sender, Reward args)
 		{
-			string type = args.Type;
-			double amount = args.Amount;
 			EasyMonetizer.ShowMessage ("AdMob: Rewarded Ad Shown.");
 			// Reports completion to the EasyMonetizer component on the same GameObject, then
 			// reloads for the next view.

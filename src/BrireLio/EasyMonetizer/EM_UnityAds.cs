@@ -59,9 +59,7 @@ namespace BrireLio.EasyMonetizer{
 		public bool ShowInterstitialAd()
 		{
 			if (CheckInterstitialAdAvailability()) {
-				ShowAdPlacementContent adContent = null;
-
-				adContent = Monetization.GetPlacementContent("video") as ShowAdPlacementContent;
+				ShowAdPlacementContent adContent = Monetization.GetPlacementContent("video") as ShowAdPlacementContent;
 
 				if (adContent != null)
 				{
@@ -81,9 +79,7 @@ namespace BrireLio.EasyMonetizer{
 		public bool ShowRewardedVideoAd()
 		{
 			if (CheckRewardedVideoAdAvailability()) {
-				ShowAdPlacementContent adContent = null;
-
-				adContent = Monetization.GetPlacementContent("rewardedVideo") as ShowAdPlacementContent;
+				ShowAdPlacementContent adContent = Monetization.GetPlacementContent("rewardedVideo") as ShowAdPlacementContent;
 
 				if (adContent != null)
 				{
