@@ -258,11 +258,11 @@ namespace LHToolkit
 
 					if (activator.activeSelf)
 					{
-						// CheckRequiredTool, as shown, always returns true.
+						// CheckRequiredTool always returns true.
 						if (CheckRequiredTool() || requiredTool == string.Empty)
 						{
 							// Spawn lock
-							Transform tempLock = (Transform) Instantiate(lockObj, activator.transform.position +
+							Transform tempLock = Instantiate(lockObj, activator.transform.position +
                                 Vector3.down * 190, Quaternion.identity);
 
 							if (tempLock.GetComponent<LHLock>())
@@ -324,9 +324,7 @@ namespace LHToolkit
 
 		public bool CheckRequiredTool()
 		{
-			bool test = false;
-			test = true;
-			return test;
+			return true;
 		}
 
 		public void AlarmSetOn()
