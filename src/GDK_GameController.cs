@@ -272,7 +272,7 @@ public class GDK_GameController : MonoBehaviour
      */
     void InitializeScene()
     {
-        Time.timeScale = 1f; ;
+        Time.timeScale = 1f;
         AdsManager.HideBanner();
         GameManager.Instance.CurrentGameState = GameState.None;
 

@@ -212,7 +212,7 @@ public class GDK_PlayerSelection : MonoBehaviour
                 {
                     // Attributes range 0 to 100, so they map to fill 0 to 1. Example: 75 gives
                     // 0.75.
-                    SelectionUI.AtrributeFillBars[i].fillAmount = (float)Players[currentPlayer].Attributes[i] / 100f;
+                    SelectionUI.AtrributeFillBars[i].fillAmount = Players[currentPlayer].Attributes[i] / 100f;
                 }
             }
         }

@@ -9,8 +9,7 @@ namespace ScreenFaderComponents
     {
         public override Fader CreateFader(GameObject go)
         {
-            var fader = GetFader<DefaultScreenFader>(go);
-            return fader;
+            return GetFader<DefaultScreenFader>(go);
         }
     }
 
