@@ -774,9 +774,9 @@ public class GDK_GameController : MonoBehaviour
 
         if (EnableBriefing && CompletedObjectives == 0)
         {
-                // The existing note says disabling the text before setting it avoids a bounds
-                // error when best fit is used. Keep this order: disable first, set the text, then
-                // enable it again so the brief is seen.
+                // Disabling the text before setting it avoids a bounds error when best fit is
+                // used. Keep this order: disable first, set the text, then enable it again so the
+                // brief is seen.
                 Interface.BriefingText.enabled = false; // This line avoid unity NanBounds error while setting text in the highlight stage. Use it only when BestFitMode is set to Unity
             Interface.BriefingText.text = Levels[currentLevel - 1].LevelBrief; // Need to be set Here for the Nan Exception
             Interface.BriefingText.enabled = true;
@@ -984,8 +984,8 @@ public class GDK_GameController : MonoBehaviour
             }
         }
         yield return new WaitForSeconds(0.5f); // Allow sometime for effects to complete
-        // The existing comment says this stops physics, but a small non-zero timeScale still lets
-        // time advance very slowly. The scene loaders set timeScale back to 1.
+        // A small non-zero timeScale still lets time advance very slowly. The scene loaders set
+        // timeScale back to 1.
         Time.timeScale = 0.001f; // Stop all physics from running
         AdsManager.ShowAdvertisement(SequenceID, CurrentScene.ToString());
     }

@@ -183,7 +183,7 @@ namespace BrireLio.EasyMonetizer
 
     /// <summary>
     /// One row of the banner sequence table. EasyMonetizer reads these rows by position through
-    /// EMSettings; the Index field is not used for lookup in the code shown here.
+    /// EMSettings; the Index field is not used for lookup.
     /// </summary>
     [System.Serializable]
     public struct BannerAdSequence
