@@ -340,9 +340,9 @@ public class RavenAdsHandler : MonoBehaviour
         for (int i = 0; i < interstitialImageLink.Count; i++)
         {
             nativeAdRoutineRunning = true;
-            string path2 = GetAdPath(interstitialImageLink[i]);
+            string path = GetAdPath(interstitialImageLink[i]);
 
-            if (!File.Exists(path2))
+            if (!File.Exists(path))
             {
                 string imageUrl = GetAdImageLink() + interstitialImageLink[i];
                 WWW www = new WWW(imageUrl);
@@ -359,7 +359,7 @@ public class RavenAdsHandler : MonoBehaviour
                     EasyMonetizer.ShowMessage("Loaded " + i + " Native Ad From Server.");
                     Texture2D tex = www.texture;
                     byte[] pngData = tex.EncodeToPNG();
-                    File.WriteAllBytes(path2, pngData);
+                    File.WriteAllBytes(path, pngData);
 
                     if (!ExistsInLocalAd(interstitialImageLink[i]))
                     {

@@ -46,8 +46,8 @@ public class SwitchPlayer : MonoBehaviour {
                 CarToUse.GetComponent<Rigidbody>().isKinematic = true;
                
                 // The minimap follows walker child 2 rather than PlayerObj itself.
-                bl_MiniMap SetCamera = FindObjectOfType<bl_MiniMap>();
-                SetCamera.m_Target = PlayerObj.transform.GetChild(2).gameObject;
+                bl_MiniMap MiniMap = FindObjectOfType<bl_MiniMap>();
+                MiniMap.m_Target = PlayerObj.transform.GetChild(2).gameObject;
             }
             else
             {
@@ -59,8 +59,8 @@ public class SwitchPlayer : MonoBehaviour {
                 playerControlls.SetActive(false);
                 PlayerObj.SetActive(false);
                 PlayerClone.SetActive(false);
-                bl_MiniMap SetCamera = FindObjectOfType<bl_MiniMap>();
-                SetCamera.m_Target = CarToUse;
+                bl_MiniMap MiniMap = FindObjectOfType<bl_MiniMap>();
+                MiniMap.m_Target = CarToUse;
             }
         }
 
@@ -81,8 +81,8 @@ public class SwitchPlayer : MonoBehaviour {
                 CarScriptRef.enabled = false;
                 CarToUse.GetComponent<Rigidbody>().isKinematic = true;
 
-                bl_MiniMap SetCamera = FindObjectOfType<bl_MiniMap>();
-                SetCamera.m_Target = PlayerObj.transform.GetChild(2).gameObject;
+                bl_MiniMap MiniMap = FindObjectOfType<bl_MiniMap>();
+                MiniMap.m_Target = PlayerObj.transform.GetChild(2).gameObject;
             }
             else
             {
@@ -93,8 +93,8 @@ public class SwitchPlayer : MonoBehaviour {
                 playerControlls.SetActive(false);
                 PlayerObj.SetActive(false);
                 PlayerClone.SetActive(false);
-                bl_MiniMap SetCamera = FindObjectOfType<bl_MiniMap>();
-                SetCamera.m_Target = CarToUse;
+                bl_MiniMap MiniMap = FindObjectOfType<bl_MiniMap>();
+                MiniMap.m_Target = CarToUse;
             }
         }
 

@@ -5,13 +5,13 @@ namespace ScreenFaderComponents.Actions
 {
     public class CanvasImageFadingAction : GameObjectFadingAction
     {
-        private Image _obj;
+        private Image _image;
 
-        public CanvasImageFadingAction(FadeDirection direction, Image obj, float time)
+        public CanvasImageFadingAction(FadeDirection direction, Image image, float time)
         {
             this.direction = direction;
             this.time = time;
-            _obj = obj;
+            _image = image;
         }
 
         /// <summary>
@@ -20,9 +20,9 @@ namespace ScreenFaderComponents.Actions
         /// </summary>
         protected override void Apply(float value)
         {
-            var color = _obj.color;
+            var color = _image.color;
             color.a = value;
-            _obj.color = color;
+            _image.color = color;
         }
     }
 }
