@@ -7,11 +7,6 @@ namespace ControlFreak2
     /// <summary>Keyboard and virtual button state.</summary>
     public static class CF2Input
     {
-        public static bool GetKey(KeyCode key)
-        {
-            return Engine.IsPressed(key.ToString());
-        }
-
         public static bool GetKeyDown(KeyCode key)
         {
             return Engine.IsPressed(key.ToString());
